@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LocaleSwitchNGUI : MonoBehaviour {
+
+  [HideInInspector][SerializeField] public string language;
+
+  void OnClick() {
+    LocaleManager.CurrentLanguage = language;
+  }
+}

@@ -1,0 +1,65 @@
+/*
+ * Text helpers for web pages: downloading as UTF-8, decoding hexadecimal character references, and
+ * splitting query strings into decoded key-value pairs.
+ */
+using System.Collections.Generic;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+namespace YoutubeExtractor {
+	static class HttpHelper {
+		public static string DownloadString(string url) {
+			using(WebClient client = new WebClient()) {
+				client.Encoding = Encoding.UTF8;
+				return client.DownloadString(url);
+			}
+		}
+
+		public static string HtmlDecode(string value) {
+			// Splits on the reference prefix and rebuilds each following part. For example,
+			// "A&#x41;B" splits into "A" and "41;B". 0x41 becomes 'A', giving "AAB".
+			string[] parts = value.Split(new string[] { "&#x" }, System.StringSplitOptions.None);
+			for(int i = 1; i < parts.Length; ++i) {
+				int semi = parts[i].IndexOf(';');
+				string number = parts[i].Substring(0, semi);
+				// If a number doesn't parse, that part is kept as it is after the split.
+				try {
+					int unicode = System.Convert.ToInt32(number, 16);
+					parts[i] = (char)unicode + parts[i].Substring(semi + 1);
+				} catch {}
+			}
+			return string.Join("", parts);
+		}
+
+		public static IDictionary<string, string> ParseQueryString(string s) {
+			// Only the text after the first '?' is parsed.
+			if(s.Contains("?")) s = s.Substring(s.IndexOf('?') + 1);
+
+			var result = new Dictionary<string, string>();
+
+			foreach(string p in Regex.Split(s, "&")) {
+				string[] b = Regex.Split(p, "=");
+				// Keys with no '=' get an empty value, as with "b" in "a=1&b". Splitting on every
+				// '=' means a value that holds '=' is also stored as empty. A repeated key makes
+				// Dictionary.Add throw.
+				result.Add(b[0], (b.Length == 2) ? UrlDecode(b[1]) : string.Empty);
+			}
+
+			return result;
+		}
+
+		public static string UrlDecode(string url) {
+			return WWW.UnEscapeURL(url);
+		}
+
+		private static string ReadStreamFromResponse(WebResponse response) {
+			using(System.IO.Stream responseStream = response.GetResponseStream()) {
+				using(System.IO.StreamReader sr = new System.IO.StreamReader(responseStream)) {
+					return sr.ReadToEnd();
+				}
+			}
+		}
+	}
+}
