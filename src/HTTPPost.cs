@@ -41,6 +41,8 @@ public class HTTPPost : HTTPRequest {
   }
 
   protected override void BuildWWW() {
+    if (rawData == null)
+      foreach (DictionaryEntry h in form.headers) if (!headers.ContainsKey(h.Key)) headers[h.Key] = h.Value;
     www = new WWW(url, rawData != null ? rawData : form.data, headers);
   }
 

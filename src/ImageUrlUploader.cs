@@ -48,7 +48,11 @@ public class ImageUrlUploader
         lastUploadedUrl = string.Empty;
         post = new HTTPPost("https://api.imgur.com/3/upload.json");
         post.AddHeader("Authorization", "Client-ID YOUR_CLIENT_ID");
-        Debug.LogWarning("No image");
+        string capturePath = CaptureManager.Instance.ImageFolder + CaptureManager.Instance.LastImageName;
+        if (System.IO.File.Exists(capturePath))
+            post.AddBinaryData("image", System.IO.File.ReadAllBytes(capturePath), CaptureManager.Instance.LastImageName, "image/jpeg");
+        else
+            Debug.LogWarning("No image");
         post.OnRequestCompleted += post_OnRequestCompleted;
         post.OnError += post_OnError;
         post.Start(false);

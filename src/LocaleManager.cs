@@ -165,6 +165,7 @@ public class LocaleManager {
           if (reader.NodeType == XmlNodeType.EndElement)
             isEmptyElement = false;
         }
+        reader.Read();
 
         foreach (KeyValuePair<string, I18nString> text in texts) {
           string key = groupId + "_" + text.Key;

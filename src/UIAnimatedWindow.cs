@@ -129,7 +129,6 @@ public class UIAnimatedWindow : UIWindow
         {
             isAnimating = false;
             CallShowStartedHandler();
-            CallTriggers(WindowTrigger.TriggerType.ShowStarted);
             base.Show();
             return;
         }
@@ -143,7 +142,6 @@ public class UIAnimatedWindow : UIWindow
         isAnimating = true;
 
         CallShowStartedHandler();
-        CallTriggers(WindowTrigger.TriggerType.ShowStarted);
 
         finishedEffects = 0;
 
@@ -181,7 +179,6 @@ public class UIAnimatedWindow : UIWindow
         {
             isAnimating = false;
             CallHideStartedHandler();
-            CallTriggers(WindowTrigger.TriggerType.HideStarted);
             base.Hide();
             return;
         }
@@ -195,7 +192,6 @@ public class UIAnimatedWindow : UIWindow
         isAnimating = true;
 
         CallHideStartedHandler();
-        CallTriggers(WindowTrigger.TriggerType.HideStarted);
 
         finishedEffects = 0;
 

@@ -105,7 +105,7 @@ public class UIWindowSlideEffect : UIWindowEffect
 			tweenParms.Prop("localPosition", new PlugVector3Y(0.0f+pixelOffset));
 		}
 
-        BuildTween(window.Target.transform, tweenParms);
+        BuildTween(window.Target.transform, tweenParms, false);
     }
 
     public override void PlayImmediate()
