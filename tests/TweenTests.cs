@@ -62,10 +62,11 @@ public class TweenTests : IDisposable
 		local.transform.parent = parent.transform;
 		world.transform.parent = parent.transform;
 		var late = new GameObject("Late").AddComponent<Recorder>();
+		var watcher = new GameObject("Watcher").AddComponent<Recorder>();
 		Tween.MoveTo(local, new Vector3(1, 0, 0));
 		Tween.MoveTo(world, new Vector3(1, 0, 0), isLocal: false);
 		Tween.MoveTo(slow, new Vector3(4, 0, 0), speed: 2f);
-		Tween.MoveTo(late.gameObject, Vector3.one, delay: 0.5f, onStart: "Began");
+		Tween.MoveTo(late.gameObject, Vector3.one, delay: 0.5f, onStart: "Began", onCompleteTarget: watcher.gameObject, onComplete: "Done");
 		Tween.ScaleTo(bounce, Vector3.one * 3, loopType: iTween.LoopType.pingPong);
 
 		EngineLoop.Run(0.4f);
@@ -79,6 +80,8 @@ public class TweenTests : IDisposable
 		Assert.InRange(bounce.transform.localScale.x, 2.3f, 2.7f); // on its way back
 		EngineLoop.Run(0.85f);
 		Assert.True(Near(new Vector3(4, 0, 0), slow.transform.position));
+		Assert.Equal(new[] { "start" }, late.calls);
+		Assert.Equal(new[] { "done" }, watcher.calls);
 	}
 
 	[Fact]

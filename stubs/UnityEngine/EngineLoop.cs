@@ -60,11 +60,15 @@ namespace UnityEngine
             keys.Clear();
         }
 
-        /// <summary>Runs frames for a span of game time.</summary>
+        /// <summary>Runs frames for a span of game time, giving pending downloads real time.</summary>
         public static void Run(float seconds)
         {
             float end = Time.time + seconds - FixedDeltaTime / 2f;
-            while (Time.time < end) Frame();
+            while (Time.time < end)
+            {
+                if (WWW.pending > 0) Thread.Sleep(1);
+                Frame();
+            }
         }
 
         /// <summary>Runs frames until the condition holds or the real-time bound passes.</summary>

@@ -189,7 +189,7 @@ public class iTween : MonoBehaviour
     private void Send(string key, object value)
     {
         if (!args.Contains(key)) return;
-        GameObject receiver = gameObject;
+        GameObject receiver = args[key + "target"] as GameObject ?? gameObject;
         receiver.SendMessage((string)args[key], value, SendMessageOptions.DontRequireReceiver);
     }
 
