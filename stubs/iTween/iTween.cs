@@ -12,6 +12,7 @@ public class iTween : MonoBehaviour
 {
     public enum LoopType { none, loop, pingPong }
 
+    // The same curves, in the same order, as the HOTween replacement's, which draws them.
     public enum EaseType
     {
         linear,
@@ -88,7 +89,7 @@ public class iTween : MonoBehaviour
             Send("onstart", null);
         }
         float p = time > 0 ? Mathf.Clamp01((clock - delay) / time) : 1;
-        Vector3 v = from + (to - from) * Ease(ease, reverse ? 1 - p : p);
+        Vector3 v = from + (to - from) * Holoville.HOTween.HOTween.Ease((Holoville.HOTween.EaseType)ease, reverse ? 1 - p : p);
         Apply(v);
         object first = args["from"];
         Send("onupdate", kind != Kind.Value ? null : first is Vector3 ? v : first is Vector2 ? (object)(Vector2)v : v.x);
@@ -191,27 +192,5 @@ public class iTween : MonoBehaviour
         if (!args.Contains(key)) return;
         GameObject receiver = args[key + "target"] as GameObject ?? gameObject;
         receiver.SendMessage((string)args[key], value, SendMessageOptions.DontRequireReceiver);
-    }
-
-    // Every curve eases in by In(family); out and in-out are drawn from it.
-    private static float Ease(EaseType ease, float t)
-    {
-        if (ease == EaseType.linear) return t;
-        int family = ((int)ease - 1) / 3, kind = ((int)ease - 1) % 3;
-        if (kind == 0) return In(family, t);
-        if (kind == 1) return 1 - In(family, 1 - t);
-        return t < 0.5f ? In(family, t * 2) / 2 : 1 - In(family, 2 - t * 2) / 2;
-    }
-
-    private static float In(int family, float t)
-    {
-        switch (family)
-        {
-            case 0: case 1: case 2: case 3: return Mathf.Pow(t, family + 2);
-            case 4: return 1 - Mathf.Cos(t * Mathf.PI / 2);
-            case 5: return t <= 0 ? 0 : Mathf.Pow(2, 10 * (t - 1));
-            case 6: return 1 - Mathf.Sqrt(1 - t * t);
-            default: return t * t * (2.70158f * t - 1.70158f); // back; elastic and bounce take it too
-        }
     }
 }
