@@ -244,7 +244,15 @@ public class AppTests : IDisposable
 		Click("UI Root/BottomMenu/Section4");
 		Assert.False(behaviour.enabled || tracker.IsRunning);
 		Assert.True(Showing("UI Root/Sections/Section3/Background"));
+	}
+
+	[Fact]
+	public void PlainSectionShowsItsHelp()
+	{
+		Click("UI Root/BottomMenu/Section4");
 		Assert.Equal("About this guide.", Text("UI Root/Instructions/Label"));
 		Assert.Equal(4, UISection.Current.Id);
+		Click("UI Root/BottomMenu/Section1");
+		Assert.Equal(1, UISection.Current.Id);
 	}
 }
