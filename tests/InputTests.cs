@@ -1,7 +1,6 @@
 // Job 17: NGUIInputSelectOnTab moves the selection to the next input of its group on Tab, wrapping;
 // NGUIInputChangeProxy forwards OnInputChanged to its target.
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -45,7 +44,7 @@ public class InputTests : IDisposable
 
 		var receiver = new GameObject("Form").AddComponent<Receiver>();
 		var proxy = first.gameObject.AddComponent<NGUIInputChangeProxy>();
-		typeof(NGUIInputChangeProxy).GetField("target", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(proxy, receiver.gameObject);
+		Scene.Set(proxy, "target", receiver.gameObject);
 		first.value = "Ann";
 		Assert.Same(first, receiver.changed);
 	}

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Trigger = UIWindow.WindowTrigger;
@@ -24,17 +23,12 @@ public class WindowTests : IDisposable
 
 	public void Dispose() { EngineLoop.Reset(); }
 
-	public static void Set(object o, params object[] fields)
+	internal static void Set(object o, params object[] fields)
 	{
-		for (int i = 0; i < fields.Length; i += 2)
-		{
-			FieldInfo f = null;
-			for (Type t = o.GetType(); f == null; t = t.BaseType) f = t.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			f.SetValue(o, fields[i + 1]);
-		}
+		for (int i = 0; i < fields.Length; i += 2) Scene.Set(o, (string)fields[i], fields[i + 1]);
 	}
 
-	public static GameObject Node(string name, GameObject parent, params Type[] types)
+	internal static GameObject Node(string name, GameObject parent, params Type[] types)
 	{
 		var g = new GameObject(name);
 		g.transform.parent = parent.transform;
@@ -52,7 +46,7 @@ public class WindowTests : IDisposable
 
 	private UIAnimatedWindow Fade(string name) { return Window(name, typeof(UIWindowFadeEffect)); }
 
-	public static Overlay BuildOverlay(GameObject root, out UISprite[] dots)
+	internal static Overlay BuildOverlay(GameObject root, out UISprite[] dots)
 	{
 		GameObject g = Node("Overlay", root, typeof(Overlay), typeof(UIWindowFadeEffect), typeof(BoxCollider)), p = Node("Progress", g);
 		Overlay o = g.GetComponent<Overlay>();
