@@ -38,7 +38,7 @@ namespace UnityEngine
             set { WWW.client = new HttpClient(value); }
         }
 
-        /// <summary>Delivers a key: Input.GetKeyUp and GetKeyDown see it during the next frame.</summary>
+        /// <summary>Delivers a key: Input.GetKeyUp sees it during the next frame.</summary>
         public static void PressKey(KeyCode key) { pressed.Add(key); }
 
         public static void Frame()

@@ -33,9 +33,6 @@ namespace UnityEngine
 
         // Rows run from the bottom up, as in Unity.
         public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
-        public void SetPixels32(Color32[] colors) { pixels = (Color32[])colors.Clone(); }
-        public Color GetPixel(int x, int y) { return pixels[y * w + x]; }
-        public void SetPixel(int x, int y, Color color) { pixels[y * w + x] = color; }
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
 
         // Copies from the screen, which is a blank black frame of Screen.width x Screen.height.
@@ -81,7 +78,6 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
         public float orthographicSize = 5f;
-        public bool orthographic = true;
 
         public float aspect { get { return Screen.width / (float)Screen.height; } }
 
@@ -104,7 +100,6 @@ namespace UnityEngine
     {
         public float volume = 1f;
         public float pitch = 1f;
-        public AudioClip clip;
     }
 
     public class Collider : Component

@@ -36,13 +36,7 @@ namespace UnityEngine
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-        public static void Destroy(Object obj, float t) { if (!Dead(obj)) EngineLoop.destroyQueue.Add(obj); }
-
-        public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
-
-        public static void DontDestroyOnLoad(Object target) { }
+        public static void Destroy(Object obj) { if (!Dead(obj)) EngineLoop.destroyQueue.Add(obj); }
 
         public static Object Instantiate(Object original) { return Cloner.Clone(original); }
 
@@ -56,8 +50,6 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-
         internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
     }
 
@@ -68,7 +60,6 @@ namespace UnityEngine
         private readonly Transform t;
 
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
 
@@ -190,7 +181,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } }
         public Collider collider { get { return go.collider; } }
         public Renderer renderer { get { return go.renderer; } }
 
@@ -230,8 +220,6 @@ namespace UnityEngine
     {
         internal bool awoken;
         internal bool started;
-
-        public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
 
@@ -369,7 +357,7 @@ namespace UnityEngine
 
         private static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            var g = new GameObject(source.name) { layer = source.layer, tag = source.tag, hideFlags = source.hideFlags };
+            var g = new GameObject(source.name) { layer = source.layer, hideFlags = source.hideFlags };
             g.active = source.active;
             map[source] = g;
             map[source.transform] = g.transform;

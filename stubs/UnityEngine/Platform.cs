@@ -125,13 +125,11 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static float timeScale = 1f;
     }
 
     public static class Input
     {
         public static bool GetKeyUp(KeyCode key) { return EngineLoop.keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return EngineLoop.keys.Contains(key); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

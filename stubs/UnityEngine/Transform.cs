@@ -45,17 +45,6 @@ namespace UnityEngine
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
-        public Transform Find(string path)
-        {
-            Transform at = this;
-            foreach (string part in path.Split('/'))
-            {
-                at = at.children.Find(c => c.name == part);
-                if (at == null) return null;
-            }
-            return at;
-        }
-
         public Vector3 position
         {
             get { return parentT == null ? localPosition : parentT.TransformPoint(localPosition); }
@@ -89,10 +78,6 @@ namespace UnityEngine
             Vector3 local = Quaternion.Inverse(rotation) * (point - position), scale = lossyScale;
             return new Vector3(local.x / scale.x, local.y / scale.y, local.z / scale.z);
         }
-
-        public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-
-        public void LookAt(Transform target) { LookAt(target.position); }
 
         public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
         {
