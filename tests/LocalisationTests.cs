@@ -23,13 +23,13 @@ public class LocalisationTests : IDisposable
 		format["es"] = "{0} de {1}";
 		var root = new GameObject("Root");
 		root.SetActive(false);
-		GameObject en = WindowTests.Node("En", root), es = WindowTests.Node("Es", root);
-		var flag = WindowTests.Node("Flag", root).AddComponent<I18nGameObject>();
+		GameObject en = Scene.Node("En", root), es = Scene.Node("Es", root);
+		var flag = Scene.Node("Flag", root).AddComponent<I18nGameObject>();
 		flag.objects = new[] { en, es };
 		flag.languages = new[] { "en", "es" };
-		var button = WindowTests.Node("Button", root).AddComponent<LocaleSwitchNGUI>();
+		var button = Scene.Node("Button", root).AddComponent<LocaleSwitchNGUI>();
 		button.language = "es";
-		foreach (string id in new[] { "app_english", "mail_subject" }) WindowTests.Node(id, root, typeof(UILabel)).AddComponent<I18nNGUILabel>().textId = id;
+		foreach (string id in new[] { "app_english", "mail_subject" }) Scene.Node(id, root, typeof(UILabel)).AddComponent<I18nNGUILabel>().textId = id;
 		UISprite[] dots;
 		var overlay = WindowTests.BuildOverlay(root, out dots);
 		root.SetActive(true);

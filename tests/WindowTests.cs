@@ -28,17 +28,9 @@ public class WindowTests : IDisposable
 		for (int i = 0; i < fields.Length; i += 2) Scene.Set(o, (string)fields[i], fields[i + 1]);
 	}
 
-	internal static GameObject Node(string name, GameObject parent, params Type[] types)
-	{
-		var g = new GameObject(name);
-		g.transform.parent = parent.transform;
-		foreach (Type t in types) g.AddComponent(t);
-		return g;
-	}
-
 	private UIAnimatedWindow Window(string name, params Type[] effects)
 	{
-		UIAnimatedWindow w = Node(name, root).AddComponent<UIAnimatedWindow>();
+		UIAnimatedWindow w = Scene.Node(name, root).AddComponent<UIAnimatedWindow>();
 		Set(w, "animTime", 0.3f);
 		foreach (Type e in effects) w.gameObject.AddComponent(e);
 		return w;
@@ -48,9 +40,9 @@ public class WindowTests : IDisposable
 
 	internal static Overlay BuildOverlay(GameObject root, out UISprite[] dots)
 	{
-		GameObject g = Node("Overlay", root, typeof(Overlay), typeof(UIWindowFadeEffect), typeof(BoxCollider)), p = Node("Progress", g);
+		GameObject g = Scene.Node("Overlay", root, typeof(Overlay), typeof(UIWindowFadeEffect), typeof(BoxCollider)), p = Scene.Node("Progress", g);
 		Overlay o = g.GetComponent<Overlay>();
-		Set(o, "animTime", 0.3f, "overlayCollider", o.collider, "label", Node("Message", g).AddComponent<UILabel>(), "progressAnimation", p, "progressSprites", dots = new[] { 1, 2, 3 }.Select(i => Node("Dot", p).AddComponent<UISprite>()).ToArray());
+		Set(o, "animTime", 0.3f, "overlayCollider", o.collider, "label", Scene.Node("Message", g).AddComponent<UILabel>(), "progressAnimation", p, "progressSprites", dots = new[] { 1, 2, 3 }.Select(i => Scene.Node("Dot", p).AddComponent<UISprite>()).ToArray());
 		return o;
 	}
 
@@ -59,7 +51,7 @@ public class WindowTests : IDisposable
 	{
 		List<string> log = root.AddComponent<Receiver>().log;
 		UIAnimatedWindow fade = Fade("Fade"), plain = Window("Plain");
-		var sprite = Node("Sprite", fade.gameObject).AddComponent<UISprite>();
+		var sprite = Scene.Node("Sprite", fade.gameObject).AddComponent<UISprite>();
 		var triggers = new List<Trigger>();
 		foreach (Trigger.TriggerType t in Enum.GetValues(typeof(Trigger.TriggerType)))
 		{
@@ -109,8 +101,8 @@ public class WindowTests : IDisposable
 			"startOffset", -600f, "pixelOffset", -450f);
 		foreach (UIAnimatedWindow w in new[] { pop, menu })
 		{
-			Node("Off", w.gameObject, typeof(BoxCollider)).collider.enabled = false;
-			Node("On", w.gameObject, typeof(BoxCollider));
+			Scene.Node("Off", w.gameObject, typeof(BoxCollider)).collider.enabled = false;
+			Scene.Node("On", w.gameObject, typeof(BoxCollider));
 		}
 		Func<UIAnimatedWindow, bool[]> colliders = w => w.Colliders.Select(c => c.enabled).ToArray();
 		root.SetActive(true);
@@ -140,11 +132,11 @@ public class WindowTests : IDisposable
 	[Fact]
 	public void GroupAndListenerToggleWindows()
 	{
-		var group = Node("Group", root).AddComponent<UIWindowGroup>();
+		var group = Scene.Node("Group", root).AddComponent<UIWindowGroup>();
 		Set(group, "windows", new List<UIAnimatedWindow> { Fade("A"), Fade("B") }, "startMode", UIWindowGroup.StartMode.Show);
 		UIAnimatedWindow window = Fade("Window"), other = Fade("Other");
 		Set(window, "startsVisible", true);
-		var thing = Node("Thing", root);
+		var thing = Scene.Node("Thing", root);
 		Set(window.gameObject.AddComponent<UIWindowListener>(), "toggleWindows", new List<UIAnimatedWindow> { other }, "toggleGameObjects", new List<GameObject> { thing });
 		root.SetActive(true);
 		EngineLoop.Run(0.4f);
@@ -166,7 +158,7 @@ public class WindowTests : IDisposable
 	{
 		var loading = Fade("Loading");
 		loading.gameObject.SetActive(false);
-		Set(Node("Managers", root).AddComponent<InterfaceManager>(), "loadingContents", loading);
+		Set(Scene.Node("Managers", root).AddComponent<InterfaceManager>(), "loadingContents", loading);
 		UISprite[] dots;
 		var collider = BuildOverlay(root, out dots).collider;
 		var overlay = collider.GetComponent<Overlay>();

@@ -8,12 +8,7 @@ public static class NGUITools
 {
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
-		for (Transform t = go.transform; t != null; t = t.parent)
-		{
-			T found = t.GetComponent<T>();
-			if (found != null) return found;
-		}
-		return null;
+		return go.transform.GetComponentInParent<T>();
 	}
 
 	public static bool GetActive(Behaviour mb) { return mb && mb.enabled && mb.gameObject.activeInHierarchy; }

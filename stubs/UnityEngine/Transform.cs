@@ -18,26 +18,22 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentT; }
-            set { SetParent(value, true); }
-        }
-
-        public void SetParent(Transform newParent, bool worldPositionStays = true)
-        {
-            if (newParent == parentT) return;
-            bool was = gameObject.activeInHierarchy;
-            Vector3 pos = position, scale = lossyScale;
-            Quaternion rot = rotation;
-            if (parentT != null) parentT.children.Remove(this);
-            parentT = newParent;
-            if (newParent != null) newParent.children.Add(this);
-            if (worldPositionStays)
+            // As in Unity, the world position, rotation and scale stay.
+            set
             {
+                if (value == parentT) return;
+                bool was = gameObject.activeInHierarchy;
+                Vector3 pos = position, scale = lossyScale;
+                Quaternion rot = rotation;
+                if (parentT != null) parentT.children.Remove(this);
+                parentT = value;
+                if (value != null) value.children.Add(this);
                 position = pos;
                 rotation = rot;
                 Vector3 parentScale = parentT != null ? parentT.lossyScale : Vector3.one;
                 localScale = new Vector3(scale.x / parentScale.x, scale.y / parentScale.y, scale.z / parentScale.z);
+                EngineLoop.HierarchyChanged(gameObject, was);
             }
-            EngineLoop.HierarchyChanged(gameObject, was);
         }
 
         public Transform root { get { return parentT == null ? this : parentT.root; } }
