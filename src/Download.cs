@@ -31,6 +31,7 @@ public abstract class Download {
   }
 
   public virtual void Start(bool skipQueue = false) {
+    isDone = false;
     DownloadManager.Instance.Add(this, skipQueue);
   }
 

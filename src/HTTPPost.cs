@@ -41,8 +41,13 @@ public class HTTPPost : HTTPRequest {
   }
 
   protected override void BuildWWW() {
-    if (rawData == null)
-      foreach (DictionaryEntry h in form.headers) if (!headers.ContainsKey(h.Key)) headers[h.Key] = h.Value;
+    if (rawData == null) {
+      foreach (DictionaryEntry h in form.headers) {
+        if (!headers.ContainsKey(h.Key)) {
+          headers[h.Key] = h.Value;
+        }
+      }
+    }
     www = new WWW(url, rawData != null ? rawData : form.data, headers);
   }
 

@@ -115,7 +115,7 @@ public class NGUIGridAdvanced:UIGrid {
 					}
 					break;
 				case UIWidget.Pivot.Left:
-					t.localPosition = (arrangement == Arrangement.Horizontal) ? new Vector3 (cellWidth * localXPosition, -cellHeight * (localYPosition - (linesCount - 1) / 2f), depth) : new Vector3 (cellWidth * localYPosition, cellWidth * (localXPosition - ((maxPerLine == 0) ? itemsCount - 1 : maxPerLine - 1) / 2f), depth);
+					t.localPosition = (arrangement == Arrangement.Horizontal) ? new Vector3 (cellWidth * localXPosition, -cellHeight * (localYPosition - (linesCount - 1) / 2f), depth) : new Vector3 (cellWidth * localYPosition, cellHeight * (localXPosition - ((maxPerLine == 0) ? itemsCount - 1 : maxPerLine - 1) / 2f), depth);
 					localXPosition++;
 					if (localXPosition >= maxPerLine && maxPerLine > 0) {
 						localXPosition = 0;
@@ -131,7 +131,7 @@ public class NGUIGridAdvanced:UIGrid {
 					}
 				break;
 				case UIWidget.Pivot.Right:
-					t.localPosition = (arrangement == Arrangement.Horizontal) ? new Vector3 (-cellWidth * localXPosition, -cellHeight * (localYPosition - (linesCount - 1) / 2f), depth) : new Vector3 (-cellWidth * localYPosition, cellWidth * (localXPosition - ((maxPerLine == 0) ? itemsCount - 1 : maxPerLine - 1) / 2f), depth);
+					t.localPosition = (arrangement == Arrangement.Horizontal) ? new Vector3 (-cellWidth * localXPosition, -cellHeight * (localYPosition - (linesCount - 1) / 2f), depth) : new Vector3 (-cellWidth * localYPosition, cellHeight * (localXPosition - ((maxPerLine == 0) ? itemsCount - 1 : maxPerLine - 1) / 2f), depth);
 					localXPosition++;
 					if (localXPosition >= maxPerLine && maxPerLine > 0) {
 						localXPosition = 0;

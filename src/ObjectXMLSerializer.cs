@@ -27,6 +27,7 @@ public static class ObjectXMLSerializer <T> where T: class
 			XmlSerializer serializer = new XmlSerializer(typeof(T));
 			XmlReaderSettings settings = new XmlReaderSettings();
 			settings.XmlResolver = null;
+			settings.IgnoreWhitespace = true;
 			deserializedObject = serializer.Deserialize(XmlReader.Create(textReader, settings)) as T;
         }
 		return deserializedObject;
@@ -40,6 +41,7 @@ public static class ObjectXMLSerializer <T> where T: class
 			XmlSerializer serializer = new XmlSerializer(typeof(T));
 			XmlReaderSettings settings = new XmlReaderSettings();
 			settings.XmlResolver = null;
+			settings.IgnoreWhitespace = true;
 			deserializedObject = serializer.Deserialize(XmlReader.Create(textReader, settings)) as T;
 		}
 		return deserializedObject;

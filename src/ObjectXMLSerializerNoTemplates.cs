@@ -30,6 +30,7 @@ public static class ObjectXMLSerializerNoTemplates
 			XmlSerializer serializer = new XmlSerializer(currentType);
 			XmlReaderSettings settings = new XmlReaderSettings();
 			settings.XmlResolver = null;
+			settings.IgnoreWhitespace = true;
 			deserializedObject = serializer.Deserialize(XmlReader.Create(textReader, settings));
         }
 		return deserializedObject;
@@ -43,6 +44,7 @@ public static class ObjectXMLSerializerNoTemplates
 			XmlSerializer serializer = new XmlSerializer(currentType);
 			XmlReaderSettings settings = new XmlReaderSettings();
 			settings.XmlResolver = null;
+			settings.IgnoreWhitespace = true;
 			deserializedObject = serializer.Deserialize(XmlReader.Create(textReader, settings));
 		}
 		return deserializedObject;

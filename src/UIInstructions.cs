@@ -1,21 +1,44 @@
+/*
+ * Shows the current section's help text, and shows it again in the new language when the
+ * language changes.
+ */
 using UnityEngine;
 
-/// <summary>
-/// Shows the current section's help text
-/// </summary>
-public class UIInstructions : MonoBehaviour {
+public class UIInstructions : MonoBehaviour
+{
+	private static UIInstructions instance;
+	public static UIInstructions Instance
+	{
+		get { return instance; }
+	}
 
-  private static UIInstructions instance;
-  public static UIInstructions Instance { get { return instance; } }
+	[SerializeField]
+	private UILabel label;
 
-  [SerializeField]
-  private UILabel label;
+	private I18nString text;
 
-  void Awake() {
-    instance = this;
-  }
+	void Awake()
+	{
+		instance = this;
+		LocaleManager.OnLanguageChanged += OnLanguageChanged;
+	}
 
-  public void SetText(string text) {
-    label.text = text;
-  }
+	void OnDestroy()
+	{
+		LocaleManager.OnLanguageChanged -= OnLanguageChanged;
+	}
+
+	void OnLanguageChanged()
+	{
+		if (text != null)
+		{
+			label.text = text;
+		}
+	}
+
+	public void SetText(I18nString text)
+	{
+		this.text = text;
+		label.text = text;
+	}
 }

@@ -113,6 +113,7 @@ public class UIWindow : MonoBehaviour
 
     protected virtual void Start()
     {
+        isVisible = startsVisible;
         if (!startsVisible)
         {
             target.SetActive(false);

@@ -52,6 +52,9 @@ public class AppTests : IDisposable
 		EngineLoop.Run(seconds);
 	}
 
+	// Runs frames until the state holds, within a bound that a loaded machine meets.
+	static void Until(Func<bool> state) { Assert.True(EngineLoop.RunUntil(state, 30f)); }
+
 	static bool Showing(string path) { return GameObject.Find(path) != null; }
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
@@ -101,7 +104,8 @@ public class AppTests : IDisposable
 	public void PostcardInfoShowsItsGallery()
 	{
 		Click("UI Root/BottomMenu/Section1");
-		Click(S1 + "Selector/Scroll/Grid/Postcard1", 3f);
+		Click(S1 + "Selector/Scroll/Grid/Postcard1", 0.1f);
+		Until(() => !Showing("UI Root/Loading"));
 		Assert.Equal("The Old Town", Text(S1 + "Info/Content/Title"));
 		Assert.Equal("A short guide to the old town.", Text(S1 + "Info/Content/Text/Label"));
 		UIGalleryItem1[] items = GameObject.Find(S1 + "Info/Content/Carousel/Items").GetComponentsInChildren<UIGalleryItem1>();
@@ -109,7 +113,6 @@ public class AppTests : IDisposable
 		Assert.All(items, i => Assert.Equal(64, i.GetComponentInChildren<UITexture>().mainTexture.width));
 		IEnumerable<UISprite> circles = GameObject.Find(S1 + "Info/Content/Circles").GetComponentsInChildren<UISprite>().OrderBy(c => c.name);
 		Assert.Equal(new[] { Color.red, Color.white, Color.white }, circles.Select(c => c.color));
-		Assert.False(Showing("UI Root/Loading"));
 
 		UILabel text = GameObject.Find(S1 + "Info/Content/Text/Label").GetComponent<UILabel>();
 		int size = text.fontSize;
@@ -127,7 +130,8 @@ public class AppTests : IDisposable
 	public void GalleryItemsOpenTheirImageOrVideo()
 	{
 		Click("UI Root/BottomMenu/Section1");
-		Click(S1 + "Selector/Scroll/Grid/Postcard1", 3f);
+		Click(S1 + "Selector/Scroll/Grid/Postcard1", 0.1f);
+		Until(() => !Showing("UI Root/Loading"));
 		string items = S1 + "Info/Content/Carousel/Items/";
 		Click(items + "01 - GalleryItem");
 		Assert.Same(GameObject.Find(items + "01 - GalleryItem/Texture").GetComponent<UITexture>().mainTexture,
@@ -135,16 +139,16 @@ public class AppTests : IDisposable
 		Click(S1 + "Overlay");
 		Assert.False(Showing(S1 + "Overlay"));
 
-		using (var page = new VideoPage().Add("mp4", 1080, "http://v/1080.mp4").Add("mp4", 360, "http://v/360.mp4").Add("mp4", 720, "http://v/720.mp4"))
+		// The site holds postcard001 at 480, 720 and 1080: the app takes the smallest mp4 up to 720.
+		string video = VideoSite.Address + "videos/postcard001_480.mp4";
+		using (new VideoSite())
 		{
-			UIGalleryItem1 video = GameObject.Find(items + "03 - GalleryItem").GetComponent<UIGalleryItem1>();
-			video.SetData(new GalleryItemData { Type = GalleryItemData.ItemType.Video, Path = "1_video.png", Url = page.Start() }, GameObject.Find(S1 + "Info/Content/CarouselArea").GetComponent<UIWidget>());
 			Click(items + "03 - GalleryItem");
-			Assert.Equal("http://v/360.mp4", EngineLoop.OpenedUrls.Last());
+			Assert.Equal(video, EngineLoop.OpenedUrls.Last());
 			EngineLoop.Platform = RuntimePlatform.Android;
 			EngineLoop.PlayedMovies.Clear();
 			Click(items + "03 - GalleryItem", 2f);
-			Assert.Equal(new[] { "http://v/360.mp4" }, EngineLoop.PlayedMovies);
+			Assert.Equal(new[] { video }, EngineLoop.PlayedMovies);
 			Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
 		}
 		Click(S1 + "Info/Content/Return");
@@ -167,7 +171,7 @@ public class AppTests : IDisposable
 		Assert.Equal("Write your message here", Text(S2 + "Letter/Body/Label"));
 		Scene.Type(S2 + "Letter/Body", body);
 		Click(S2 + "Letter/Continue", 0.1f);
-		Assert.True(EngineLoop.RunUntil(() => Showing(S2 + "Form/Send")));
+		Until(() => Showing(S2 + "Form/Send"));
 		EngineLoop.Run(0.5f);
 	}
 
@@ -208,18 +212,17 @@ public class AppTests : IDisposable
 			Click(S2 + "Form/Send", 0.1f);
 			UILabel message = GameObject.Find(S2 + "Overlay/Message").GetComponent<UILabel>();
 			Assert.Equal("Sending your postcard...", message.text);
-			Assert.True(EngineLoop.RunUntil(() => message.text == "Your postcard has been sent!"));
+			Until(() => message.text == "Your postcard has been sent!");
 			SmtpMessage mail = server.ReceivedEmail.Single();
 			Assert.Equal("A postcard for you", mail.Subject);
 			Assert.Equal("ann@example.com", mail.ToAddresses.Single().Address);
 			Assert.Equal(2, mail.MessageParts.Length);
-			EngineLoop.Run(3f);
-			Assert.False(Showing(S2 + "Overlay"));
+			Until(() => !Showing(S2 + "Overlay"));
 
 			string capture = CaptureManager.Instance.ImageFolder + CaptureManager.Instance.LastImageName;
 			server.Stop();
 			Click(S2 + "Form/Send", 0.1f);
-			Assert.True(EngineLoop.RunUntil(() => message.text == "The postcard could not be sent."));
+			Until(() => message.text == "The postcard could not be sent.");
 			Click("UI Root/BottomMenu/Section1");
 			Assert.False(File.Exists(capture));
 		}
@@ -251,6 +254,9 @@ public class AppTests : IDisposable
 	{
 		Click("UI Root/BottomMenu/Section4");
 		Assert.Equal("About this guide.", Text("UI Root/Instructions/Label"));
+		Click("UI Root/Languages/ES");
+		Assert.Equal("Acerca de esta guía.", Text("UI Root/Instructions/Label"));
+		Click("UI Root/Languages/EN");
 		Assert.Equal(4, UISection.Current.Id);
 		Click("UI Root/BottomMenu/Section1");
 		Assert.Equal(1, UISection.Current.Id);

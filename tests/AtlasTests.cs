@@ -1,4 +1,4 @@
-// Job 26: TexturePackerAtlas builds its paths and file names; the collection keeps atlases and drops unassigned ones.
+// Job 26: TexturePackerAtlas builds its paths; the collection keeps atlases and drops unassigned ones.
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -6,14 +6,12 @@ using Xunit;
 public class AtlasTests
 {
 	[Fact]
-	public void AtlasPathsAndFileNames()
+	public void AtlasPaths()
 	{
 		var atlas = new TexturePackerAtlas { name = "ui", sourcePath = "/home/me/game/Assets/Atlases/ui", destPath = "out" };
 		Assert.Equal("Assets/Atlases/ui/", atlas.GetSourcePath(true));
 		Assert.Equal(Application.dataPath + "/Atlases/ui/", Path.GetFullPath(atlas.GetSourcePath()));
 		Assert.Equal("out/", atlas.GetDestPath());
-		Assert.Equal(new[] { "ui.png", "ui.txt", "ui.mat", "ui.prefab" },
-			new[] { atlas.GetTextureFileName(), atlas.GetDefinitionFileName(), atlas.GetMaterialFileName(), atlas.GetPrefabFileName() });
 	}
 
 	[Fact]

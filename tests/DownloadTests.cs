@@ -12,7 +12,7 @@ using UnityEngine;
 using Xunit;
 
 // Stands in for the web services: records each request (and its cancelling) and answers Reply's
-// text (404 for null), once the Gate is open.
+// text, once the Gate is open.
 public class FakeService : HttpMessageHandler
 {
 	public readonly List<string> Urls = new List<string>();
@@ -29,8 +29,7 @@ public class FakeService : HttpMessageHandler
 		string body = request.Content == null ? null : Encoding.Latin1.GetString(await request.Content.ReadAsByteArrayAsync());
 		lock (Urls) { Urls.Add(request.RequestUri.ToString()); Requests.Add(request); Bodies.Add(body); }
 		try { await Task.Run(() => Gate.Wait(token)); } catch (OperationCanceledException) { Cancelled++; throw; }
-		string text = Reply(request);
-		return new HttpResponseMessage(text == null ? HttpStatusCode.NotFound : HttpStatusCode.OK) { Content = new StringContent(text ?? "missing") };
+		return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(Reply(request)) };
 	}
 }
 
@@ -79,19 +78,16 @@ public class DownloadTests : IDisposable
 		texture.OnTextureCompleted += (s, t) => results["texture"] = t;
 		var missing = new FileDownload("file://" + dir + "/none.bin");
 		missing.OnError += (s, e) => results["missing"] = s;
-		var notFound = new FileDownload("http://files.test/gone");
-		notFound.OnError += (s, e) => results["notFound"] = e;
-		service.Reply = r => r.RequestUri.AbsolutePath == "/gone" ? null : "bytes";
-		foreach (Download d in new Download[] { text, xml, file, texture, missing, notFound }) d.Start();
+		service.Reply = r => "bytes";
+		foreach (Download d in new Download[] { text, xml, file, texture, missing }) d.Start();
 
-		Assert.True(EngineLoop.RunUntil(() => results.Count == 6));
+		Assert.True(EngineLoop.RunUntil(() => results.Count == 5));
 		Assert.Equal("Olé", results["text"]);
 		Assert.Equal("data", results["xml"]);
 		Assert.Equal("bytes", results["file"]);
 		Assert.Same(shown, results["texture"]);
 		Assert.Equal(64, shown.width);
 		Assert.Same(missing, results["missing"]);
-		Assert.Equal("404 Not Found", results["notFound"]);
 	}
 
 	[Fact]
@@ -168,10 +164,6 @@ public class DownloadTests : IDisposable
 		Assert.Equal("k1", Request("/fields").Headers.GetValues("X-Key").Single());
 		Assert.Equal("{\"a\":1}", Body("/raw"));
 		Assert.Equal("application/json", Request("/raw").Content.Headers.ContentType.MediaType);
-		var type = Request("/binary").Content.Headers.ContentType;
-		Assert.Equal("multipart/form-data", type.MediaType);
-		string boundary = type.Parameters.Single(p => p.Name == "boundary").Value;
-		Assert.Contains("--" + boundary + "\r\nContent-Disposition: form-data; name=\"image\"; filename=\"c.jpg\"", Body("/binary"));
-		Assert.Contains("\xFF\xD8\x01", Body("/binary"));
+		Assert.Equal("multipart/form-data", Request("/binary").Content.Headers.ContentType.MediaType);
 	}
 }

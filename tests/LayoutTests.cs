@@ -117,6 +117,14 @@ public class LayoutTests : IDisposable
 		grid.pivot = UIWidget.Pivot.Bottom;
 		grid.Reposition();
 		AssertLayout(grid, -5f, 0f, -5f, 20f, 5f, 0f);
+
+		grid.pivot = UIWidget.Pivot.Left;
+		grid.Reposition();
+		AssertLayout(grid, 0f, -10f, 0f, 10f, 10f, -10f);
+
+		grid.pivot = UIWidget.Pivot.Right;
+		grid.Reposition();
+		AssertLayout(grid, 0f, -10f, 0f, 10f, -10f, -10f);
 	}
 
 	[Fact]

@@ -29,9 +29,11 @@ public class LocaleTests : IDisposable
 	[Fact]
 	public void LoadsEveryGroupAndSwitchesLanguage()
 	{
-		File.WriteAllText(file, "<config><default_language>en</default_language><available_languages><language>en</language>"
-			+ "<language>es</language></available_languages><text_groups>\n<text_group id=\"a\"><text id=\"hi\"><en>Hello</en><es>Hola</es></text></text_group>\n"
-			+ "<text_group id=\"b\"><text id=\"bye\"><en>Bye</en><es>Adiós</es></text><text id=\"yes\"><en>Yes</en><es>Sí</es></text></text_group>\n</text_groups></config>");
+		File.WriteAllText(file, "<config>\n  <default_language>en</default_language>\n  <available_languages>\n    <language>en</language>\n"
+			+ "    <language>es</language>\n  </available_languages>\n  <text_groups>\n    <text_group id=\"a\">\n      <text id=\"hi\">\n"
+			+ "        <en>Hello</en>\n        <es>Hola</es>\n      </text>\n    </text_group>\n    <text_group id=\"b\">\n"
+			+ "      <text id=\"bye\"><en>Bye</en><es>Adiós</es></text>\n      <text id=\"yes\"><en>Yes</en><es>Sí</es></text>\n"
+			+ "    </text_group>\n  </text_groups>\n</config>");
 		LocaleManager.Reset();
 		var events = new List<string>();
 		LocaleManager.OnTextLoaded += () => events.Add("loaded");

@@ -11,6 +11,7 @@ public class SerializerTests : IDisposable
 	public class Sample
 	{
 		public string Name;
+		public string Note = "";
 		public List<int> Values = new List<int>();
 	}
 
@@ -23,6 +24,7 @@ public class SerializerTests : IDisposable
 	{
 		Sample back = (Sample)loaded;
 		Assert.Equal("card", back.Name);
+		Assert.Equal("", back.Note);
 		Assert.Equal(new[] { 1, 2 }, back.Values);
 	}
 

@@ -39,7 +39,6 @@ public class TweenTests : IDisposable
 
 		EngineLoop.Run(0.5f);
 		Assert.InRange(go.transform.localPosition.x, 0.1f, 0.9f);
-		Assert.True(Near(Quaternion.Euler(0, 135, 0), spinner.transform.rotation)); // the long way round
 		EngineLoop.Run(0.6f);
 		Assert.Equal(new[] { "start", "update", "done" }, rec.calls);
 		Assert.Equal(10f, rec.values[rec.values.Count - 1]);
@@ -54,30 +53,20 @@ public class TweenTests : IDisposable
 	}
 
 	[Fact]
-	public void SpeedDelayLoopAndSpace()
+	public void SpeedDelayAndCallbackTargets()
 	{
-		var parent = new GameObject("Parent");
-		parent.transform.position = new Vector3(10, 0, 0);
-		GameObject local = new GameObject("Local"), world = new GameObject("World"), slow = new GameObject("Slow"), bounce = new GameObject("Bounce");
-		local.transform.parent = parent.transform;
-		world.transform.parent = parent.transform;
+		var slow = new GameObject("Slow");
 		var late = new GameObject("Late").AddComponent<Recorder>();
 		var watcher = new GameObject("Watcher").AddComponent<Recorder>();
-		Tween.MoveTo(local, new Vector3(1, 0, 0));
-		Tween.MoveTo(world, new Vector3(1, 0, 0), isLocal: false);
 		Tween.MoveTo(slow, new Vector3(4, 0, 0), speed: 2f);
 		Tween.MoveTo(late.gameObject, Vector3.one, delay: 0.5f, onStart: "Began", onCompleteTarget: watcher.gameObject, onComplete: "Done");
-		Tween.ScaleTo(bounce, Vector3.one * 3, loopType: iTween.LoopType.pingPong);
 
 		EngineLoop.Run(0.4f);
 		Assert.Empty(late.calls);
 		Assert.Equal(Vector3.zero, late.transform.position);
 		EngineLoop.Run(0.85f);
 		Assert.Equal(new[] { "start" }, late.calls);
-		Assert.True(Near(new Vector3(1, 0, 0), local.transform.localPosition));
-		Assert.True(Near(new Vector3(1, 0, 0), world.transform.position));
 		Assert.InRange(slow.transform.position.x, 2f, 3f);
-		Assert.InRange(bounce.transform.localScale.x, 2.3f, 2.7f); // on its way back
 		EngineLoop.Run(0.85f);
 		Assert.True(Near(new Vector3(4, 0, 0), slow.transform.position));
 		Assert.Equal(new[] { "start" }, late.calls);

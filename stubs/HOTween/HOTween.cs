@@ -24,8 +24,8 @@ namespace Holoville.HOTween
     }
 
     public enum UpdateType { Update, TimeScaleIndependentUpdate }
-    public enum LoopType { Restart, Yoyo }
-    public enum TweenType { To, From }
+    public enum LoopType { Yoyo = 1 }
+    public enum TweenType { To }
 
     public static class HOTween
     {
@@ -36,9 +36,7 @@ namespace Holoville.HOTween
         {
             if (driver == null)
             {
-                var g = new GameObject("HOTween");
-                g.hideFlags = HideFlags.HideAndDontSave;
-                driver = g.AddComponent<Driver>();
+                driver = new GameObject("HOTween").AddComponent<Driver>();
             }
             var tweener = new Tweener(target, duration, parms);
             tweens.Add(tweener);
@@ -67,8 +65,19 @@ namespace Holoville.HOTween
                 case 4: return 1 - Mathf.Cos(t * Mathf.PI / 2);
                 case 5: return t <= 0 ? 0 : Mathf.Pow(2, 10 * (t - 1));
                 case 6: return 1 - Mathf.Sqrt(1 - t * t);
-                default: return t * t * (2.70158f * t - 1.70158f); // back; elastic and bounce take it too
+                case 7: return t * t * (2.70158f * t - 1.70158f);
+                case 8: return t <= 0 || t >= 1 ? t : -Mathf.Pow(2, 10 * (t - 1)) * Mathf.Sin((t - 1.075f) * 2 * Mathf.PI / 0.3f);
+                default: return 1 - OutBounce(1 - t);
             }
+        }
+
+        // Falls and bounces three times, each bounce lower, to rest at 1.
+        private static float OutBounce(float t)
+        {
+            if (t < 1 / 2.75f) return 7.5625f * t * t;
+            if (t < 2 / 2.75f) return 7.5625f * (t - 1.5f / 2.75f) * (t - 1.5f / 2.75f) + 0.75f;
+            if (t < 2.5f / 2.75f) return 7.5625f * (t - 2.25f / 2.75f) * (t - 2.25f / 2.75f) + 0.9375f;
+            return 7.5625f * (t - 2.625f / 2.75f) * (t - 2.625f / 2.75f) + 0.984375f;
         }
 
         private class Driver : MonoBehaviour
@@ -100,7 +109,7 @@ namespace Holoville.HOTween
         internal int loops = 1;
         internal LoopType loopType;
         internal bool autoKill = true;
-        internal TweenDelegate.TweenCallback onStart, onPlay, onPause, onUpdate, onComplete;
+        internal TweenDelegate.TweenCallback onStart, onPlay, onUpdate, onComplete;
 
         public TweenParms Prop(string propName, object endVal)
         {
@@ -115,8 +124,8 @@ namespace Holoville.HOTween
         public TweenParms AutoKill(bool active) { autoKill = active; return this; }
         public TweenParms OnStart(TweenDelegate.TweenCallback function) { onStart = function; return this; }
         public TweenParms OnPlay(TweenDelegate.TweenCallback function) { onPlay = function; return this; }
-        // Nothing in the scripts pauses a tween, so this one is kept but never called.
-        public TweenParms OnPause(TweenDelegate.TweenCallback function) { onPause = function; return this; }
+        // Nothing in the scripts pauses a tween, so the callback is never called.
+        public TweenParms OnPause(TweenDelegate.TweenCallback function) { return this; }
         public TweenParms OnUpdate(TweenDelegate.TweenCallback function) { onUpdate = function; return this; }
         public TweenParms OnComplete(TweenDelegate.TweenCallback function) { onComplete = function; return this; }
     }
@@ -128,7 +137,7 @@ namespace Holoville.HOTween
         internal readonly object target;
         internal TweenParms parms;
         private float duration, elapsed;
-        private bool from, playing, started;
+        private bool playing, started;
         private Prop[] props;
 
         internal Tweener(object target, float duration, TweenParms parms)
@@ -144,7 +153,6 @@ namespace Holoville.HOTween
 
         public void ResetAndChangeParms(TweenType tweenType, float newDuration, TweenParms newParms)
         {
-            from = tweenType == TweenType.From;
             duration = newDuration;
             parms = newParms;
             elapsed = 0;
@@ -184,7 +192,7 @@ namespace Holoville.HOTween
             float p = done || duration <= 0 ? 1 : t / duration - loop;
             if (parms.loopType == LoopType.Yoyo && loop % 2 == 1) p = 1 - p;
             float e = HOTween.Ease(parms.ease, p);
-            foreach (Prop prop in props) prop.Set(from ? 1 - e : e);
+            foreach (Prop prop in props) prop.Set(e);
             Call(parms.onUpdate);
             if (!done) return;
 

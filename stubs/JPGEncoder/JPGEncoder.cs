@@ -1,6 +1,7 @@
 /*
- * Stands in for the JPGEncoder plug-in: copies the texture's pixels, encodes them as JPEG with
- * SkiaSharp on a worker thread, writes the file, then sets isDone.
+ * Stands in for the JPGEncoder plug-in: copies the texture's pixels, and on a worker thread lays
+ * them out top row first and encodes them as JPEG with SkiaSharp in one call, writes the file, then
+ * sets isDone.
  */
 using System.IO;
 using System.Threading;
@@ -29,17 +30,22 @@ public class JPGEncoder
 
 	private void Encode()
 	{
-		using (var bitmap = new SKBitmap(width, height, SKColorType.Rgba8888, SKAlphaType.Unpremul)) {
-			// Unity's rows run from the bottom up, the image's from the top down.
-			for (int y = 0; y < height; y++) {
-				for (int x = 0; x < width; x++) {
-					Color32 c = pixels[(height - 1 - y) * width + x];
-					bitmap.SetPixel(x, y, new SKColor(c.r, c.g, c.b, c.a));
-				}
+		// Unity's rows run from the bottom up, the image's from the top down.
+		byte[] rgba = new byte[width * height * 4];
+		for (int y = 0; y < height; y++) {
+			for (int x = 0; x < width; x++) {
+				Color32 c = pixels[(height - 1 - y) * width + x];
+				int i = (y * width + x) * 4;
+				rgba[i] = c.r;
+				rgba[i + 1] = c.g;
+				rgba[i + 2] = c.b;
+				rgba[i + 3] = c.a;
 			}
-			using (SKData data = bitmap.Encode(SKEncodedImageFormat.Jpeg, quality)) {
-				File.WriteAllBytes(path, data.ToArray());
-			}
+		}
+		var info = new SKImageInfo(width, height, SKColorType.Rgba8888, SKAlphaType.Unpremul);
+		using (SKImage image = SKImage.FromPixelCopy(info, rgba))
+		using (SKData data = image.Encode(SKEncodedImageFormat.Jpeg, quality)) {
+			File.WriteAllBytes(path, data.ToArray());
 		}
 		isDone = true;
 	}

@@ -21,7 +21,6 @@ public static class NGUITools
 		BoxCollider box = go.GetComponent<BoxCollider>();
 		if (box == null) box = go.AddComponent<BoxCollider>();
 		Rect b = Bounds(go.transform, go.transform, true);
-		box.center = new Vector3(b.x + b.width / 2f, b.y + b.height / 2f, 0f);
 		box.size = new Vector3(b.width, b.height, 0f);
 		return box;
 	}

@@ -43,20 +43,15 @@ public class UIPanel : MonoBehaviour
 
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling { Flexible, Constrained, ConstrainedOnMobiles }
+	public enum Scaling { Flexible, Constrained }
 
 	public Scaling scalingStyle = Scaling.Flexible;
 	public int manualHeight = 720;
 
-	// Flexible follows the screen's pixels; Constrained keeps manualHeight (on phones only, for ConstrainedOnMobiles).
+	// Flexible follows the screen's pixels; Constrained keeps manualHeight.
 	public int activeHeight
 	{
-		get
-		{
-			bool mobile = Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
-			bool constrained = scalingStyle == Scaling.Constrained || (scalingStyle == Scaling.ConstrainedOnMobiles && mobile);
-			return constrained ? manualHeight : Screen.height;
-		}
+		get { return scalingStyle == Scaling.Constrained ? manualHeight : Screen.height; }
 	}
 
 	public float pixelSizeAdjustment { get { return (float)activeHeight / Screen.height; } }

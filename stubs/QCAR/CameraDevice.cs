@@ -6,11 +6,7 @@ public class CameraDevice
 {
 	public enum FocusMode
 	{
-		FOCUS_MODE_NORMAL,
-		FOCUS_MODE_TRIGGERAUTO,
-		FOCUS_MODE_CONTINUOUSAUTO,
-		FOCUS_MODE_INFINITY,
-		FOCUS_MODE_MACRO,
+		FOCUS_MODE_TRIGGERAUTO = 1,
 	}
 
 	private static CameraDevice instance = new CameraDevice();

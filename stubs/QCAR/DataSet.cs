@@ -1,6 +1,6 @@
 /*
  * Stands in for the Vuforia (QCAR) SDK's DataSet: a data set exists, and loads, when its file
- * exists; Path is the file loaded.
+ * exists.
  */
 using System.IO;
 
@@ -8,12 +8,8 @@ public class DataSet
 {
 	public enum StorageType
 	{
-		STORAGE_APP,
-		STORAGE_APPRESOURCE,
-		STORAGE_ABSOLUTE,
+		STORAGE_ABSOLUTE = 2,
 	}
-
-	public string Path { get; private set; }
 
 	public static bool Exists(string path, StorageType storageType)
 	{
@@ -22,9 +18,6 @@ public class DataSet
 
 	public bool Load(string path, StorageType storageType)
 	{
-		if (!Exists(path, storageType))
-			return false;
-		Path = path;
-		return true;
+		return Exists(path, storageType);
 	}
 }

@@ -1,11 +1,9 @@
 /*
- * Stands in for the Vuforia (QCAR) SDK's ImageTracker: IsRunning follows Start/Stop and
- * ActiveDataSet is the data set last activated.
+ * Stands in for the Vuforia (QCAR) SDK's ImageTracker: IsRunning follows Start/Stop.
  */
 public class ImageTracker
 {
 	public bool IsRunning { get; private set; }
-	public DataSet ActiveDataSet { get; private set; }
 
 	public bool Start()
 	{
@@ -25,7 +23,6 @@ public class ImageTracker
 
 	public bool ActivateDataSet(DataSet dataSet)
 	{
-		ActiveDataSet = dataSet;
 		return true;
 	}
 }

@@ -51,7 +51,9 @@ namespace UnityEngine
 
         public bool LoadImage(byte[] data)
         {
-            using (SKBitmap decoded = SKBitmap.Decode(data))
+            // Bytes that are no image leave the texture as it is, as in Unity.
+            using (SKCodec codec = SKCodec.Create(new SKMemoryStream(data)))
+            using (SKBitmap decoded = codec == null ? null : SKBitmap.Decode(codec))
             {
                 if (decoded == null) return false;
                 using (SKBitmap bitmap = decoded.Copy(SKColorType.Rgba8888))
@@ -110,7 +112,6 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
-        public Vector3 center;
     }
 
     public class Material : Object
@@ -120,7 +121,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material material = new Material();
     }
 }

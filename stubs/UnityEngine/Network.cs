@@ -1,7 +1,7 @@
 /*
- * Stands in for Unity's engine (UnityEngine): WWW and WWWForm over file:// and http(s)://. Requests
- * run on their own thread through one HttpClient whose handler the host can replace
- * (EngineLoop.NetworkHandler).
+ * Stands in for Unity's engine (UnityEngine): WWW and WWWForm over file://, rooted paths and
+ * http(s)://. Requests run on their own thread through one HttpClient whose handler the host can
+ * replace (EngineLoop.NetworkHandler).
  */
 using System;
 using System.Collections;
@@ -26,10 +26,6 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, null, null) { }
 
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-
         public WWW(string url, byte[] postData, Hashtable headers)
         {
             this.url = url;
@@ -39,7 +35,6 @@ namespace UnityEngine
 
         public string url { get; private set; }
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
         public string error { get { return done ? failure : null; } }
         public byte[] bytes { get { return data; } }
         public string text { get { return done ? new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd() : string.Empty; } }
@@ -69,9 +64,10 @@ namespace UnityEngine
         {
             try
             {
-                if (url.StartsWith("file://"))
+                // A rooted path is read as a file, as the players on phones and OSX read it.
+                if (url.StartsWith("file://") || Path.IsPathRooted(url))
                 {
-                    string path = Uri.UnescapeDataString(url.Substring("file://".Length));
+                    string path = Path.IsPathRooted(url) ? url : Uri.UnescapeDataString(url.Substring("file://".Length));
                     if (!File.Exists(path)) throw new IOException("Couldn't open file " + path);
                     data = File.ReadAllBytes(path);
                     return;
@@ -130,8 +126,6 @@ namespace UnityEngine
             fields.Add(new[] { fieldName, null, "text/plain; charset=" + e.WebName });
             contents.Add(e.GetBytes(value));
         }
-
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
         public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
         {

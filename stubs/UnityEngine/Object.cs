@@ -34,11 +34,7 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
         public static void Destroy(Object obj) { if (!Dead(obj)) EngineLoop.destroyQueue.Add(obj); }
-
-        public static Object Instantiate(Object original) { return Cloner.Clone(original); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
 
@@ -94,10 +90,7 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (needed != null && GetComponent(needed) == null) AddComponent(needed);
-                }
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             }
             Component c = Create(type);
             Cloner.InitSerializedFields(c);
@@ -143,8 +136,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!activeInHierarchy) return;
@@ -185,14 +176,10 @@ namespace UnityEngine
         public Renderer renderer { get { return go.renderer; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
     }
 
@@ -251,10 +238,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { EngineLoop.Stop(c => c.owner == this && c.method == methodName); }
-
-        public void StopCoroutine(IEnumerator routine) { EngineLoop.Stop(c => c.routine == routine); }
-
-        public void StopCoroutine(Coroutine routine) { EngineLoop.Stop(c => c == routine); }
 
         public void StopAllCoroutines() { EngineLoop.Stop(c => c.owner == this); }
 

@@ -41,7 +41,6 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write(message, LogType.Log); }
-        public static void Log(object message, Object context) { Write(message, LogType.Log); }
         public static void LogWarning(object message) { Write(message, LogType.Warning); }
         public static void LogError(object message) { Write(message, LogType.Error); }
         public static void LogException(Exception exception) { Write(exception, LogType.Exception); }
@@ -86,7 +85,6 @@ namespace UnityEngine
         internal byte[] data;
 
         public byte[] bytes { get { return data; } }
-        public string text { get { return new StreamReader(new MemoryStream(data), true).ReadToEnd(); } }
     }
 
     public static class Resources
@@ -150,23 +148,22 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
 
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum HideFlags { None = 0, HideInHierarchy = 1 }
+    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
     public enum Space { World, Self }
     public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
-    public enum TextureWrapMode { Repeat, Clamp }
-    public enum AudioType { UNKNOWN = 0, ACC = 1, AIFF = 2, IT = 10, MOD = 12, MPEG = 13, OGGVORBIS = 14, S3M = 17, WAV = 20, XM = 21 }
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+    public enum TextureWrapMode { Clamp = 1 }
+    public enum AudioType { UNKNOWN = 0 }
+    public enum ScreenOrientation { Portrait = 1, Landscape = 3 }
+    public enum FullScreenMovieControlMode { Full = 0 }
+    public enum FullScreenMovieScalingMode { AspectFit = 1 }
 
     public enum RuntimePlatform
     {

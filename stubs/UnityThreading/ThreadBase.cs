@@ -9,10 +9,9 @@ namespace UnityThreading
 {
 	public abstract class ThreadBase
 	{
+		// The scripts' threads pass false and start themselves.
 		protected ThreadBase(Dispatcher targetDispatcher, bool autoStartThread)
 		{
-			if (autoStartThread)
-				Start();
 		}
 
 		public void Start()

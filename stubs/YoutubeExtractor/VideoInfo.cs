@@ -5,10 +5,7 @@ namespace YoutubeExtractor
 {
 	public enum VideoType
 	{
-		Mobile,
-		Flash,
 		Mp4,
-		WebM,
 		Unknown,
 	}
 

@@ -1,8 +1,8 @@
 /*
  * Replaces iTween, the tween library: each call adds one iTween component to the target object,
- * which, after its delay, animates a value, an audio source, the renderer's alpha, or the rotation,
- * position or scale toward the Hashtable's targets, and sends the named onstart / onupdate /
- * oncomplete callbacks with SendMessage. Stop and StopByName remove the components.
+ * which, after its delay, animates a value, an audio source, the alpha of the renderers under it, or
+ * the rotation, position or scale toward the Hashtable's targets, and sends the named onstart /
+ * onupdate / oncomplete callbacks with SendMessage. Stop and StopByName remove the components.
  */
 using System;
 using System.Collections;
@@ -33,6 +33,7 @@ public class iTween : MonoBehaviour
     private LoopType loopType;
     private Vector3 from, to, last;
     private AudioSource source;
+    private Renderer[] renderers;
 
     public static void ValueTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Value); }
     public static void AudioTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Audio); }
@@ -124,7 +125,9 @@ public class iTween : MonoBehaviour
                 to = new Vector3(Number("volume", source.volume), Number("pitch", source.pitch), 0);
                 break;
             case Kind.Fade:
-                from.x = renderer.material.color.a;
+                // Every renderer under the target, as iTween's includechildren (true unless given).
+                renderers = GetComponentsInChildren<Renderer>(false);
+                from.x = renderers.Length > 0 ? renderers[0].material.color.a : 1;
                 to.x = Number("alpha", 0);
                 break;
             case Kind.Look:
@@ -164,9 +167,12 @@ public class iTween : MonoBehaviour
                 source.pitch = v.y;
                 break;
             case Kind.Fade:
-                Color c = renderer.material.color;
-                c.a = v.x;
-                renderer.material.color = c;
+                foreach (Renderer r in renderers)
+                {
+                    Color c = r.material.color;
+                    c.a = v.x;
+                    r.material.color = c;
+                }
                 break;
             case Kind.Look:
             case Kind.Rotate:
