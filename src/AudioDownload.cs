@@ -28,7 +28,7 @@ public class AudioDownload : Download {
 
   public override void Start(bool skipQueue = false) {
     string extension = Path.GetExtension(url);
-    if (extension != ".mp3") {
+    if (stream && extension != ".mp3") {
       Debug.LogError("Streaming of '" + extension + "' is not supported on this platform");
       return;
     }

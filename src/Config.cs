@@ -70,10 +70,10 @@ public class Config
     /// serialized Settings list and are saved. An empty value makes DoSettings skip that setting.
     /// </summary>
     static void LoadDefaults() {
-        if(data.GetPath("app") == null) {
+        if(data.Paths.FirstOrDefault(p => p.Tag == "app") == null) {
             data.AddPath("app", GetAppPathWWW());
         }
-        if(data.GetPath("data") == null) {
+        if(data.Paths.FirstOrDefault(p => p.Tag == "data") == null) {
             data.AddPath("data", GetDefaultDataPath(true));
         }
         if(data.GetSetting("show_cursor") == null) {

@@ -26,7 +26,7 @@ public class HTTPGet : HTTPRequest {
     }
 
     public string GetString() {
-      return key + "=" + value;
+      return System.Uri.EscapeDataString(key) + "=" + System.Uri.EscapeDataString(value);
     }
   }
   List<Field> fields = new List<Field>();

@@ -33,6 +33,7 @@ public class I18nString : IXmlSerializable {
 			AddString(reader.LocalName, reader.ReadString());
 			reader.Read();
 		}
+		reader.ReadEndElement();
 	}
 
 	// Writes all of the values in dictionary to XML file

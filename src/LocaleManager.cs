@@ -161,7 +161,7 @@ public class LocaleManager {
           I18nString text = new I18nString();
           text.ReadXml(reader);
           texts.Add(id, text);
-          isEmptyElement = reader.Read();
+          isEmptyElement = reader.IsStartElement();
           if (reader.NodeType == XmlNodeType.EndElement)
             isEmptyElement = false;
         }

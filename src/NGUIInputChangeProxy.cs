@@ -8,7 +8,7 @@ using UnityEngine;
         void OnInputChanged(UIInput input)
         {
             if (!target)
-                target = input.gameObject;
+                return;
 
             target.SendMessage("OnInputChanged", input, SendMessageOptions.DontRequireReceiver);
         }

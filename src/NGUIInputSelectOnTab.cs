@@ -37,6 +37,11 @@ using UnityEngine;
             inputGroups[groupName] = inputGroups[groupName].OrderBy(i => i.tabIndex).ToList();
         }
 
+        void OnDestroy()
+        {
+            inputGroups[groupName].Remove(this);
+        }
+
         void Update()
         {
             if (!processed && Input.GetKeyUp(keyCode))

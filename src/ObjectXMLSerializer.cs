@@ -50,7 +50,7 @@ public static class ObjectXMLSerializer <T> where T: class
 	private static T LoadFromBinaryFormat (string path)
 	{
 		T deserializedObject = null;
-		using (FileStream file = new FileStream(path, FileMode.OpenOrCreate)) 
+		using (FileStream file = new FileStream(path, FileMode.Open)) 
 		{
 			BinaryFormatter bf = new BinaryFormatter();
 			deserializedObject = bf.Deserialize(file) as T;
@@ -71,7 +71,7 @@ public static class ObjectXMLSerializer <T> where T: class
 	
 	private static void SaveToBinaryFormat (T serializableObject, string path)
 	{
-		using (FileStream file = new FileStream(path, FileMode.OpenOrCreate)) 
+		using (FileStream file = new FileStream(path, FileMode.Create)) 
 		{
 			BinaryFormatter bf = new BinaryFormatter ();
 			bf.Serialize (file, serializableObject);

@@ -53,7 +53,7 @@ public static class ObjectXMLSerializerNoTemplates
 	private static object LoadFromBinaryFormat (string path)
 	{
 		object deserializedObject = null;
-		using (FileStream file = new FileStream(path, FileMode.OpenOrCreate)) 
+		using (FileStream file = new FileStream(path, FileMode.Open)) 
 		{
 			BinaryFormatter bf = new BinaryFormatter();
 			deserializedObject = bf.Deserialize(file);
@@ -74,7 +74,7 @@ public static class ObjectXMLSerializerNoTemplates
 	
 	private static void SaveToBinaryFormat (object serializableObject, string path)
 	{
-		using (FileStream file = new FileStream(path, FileMode.OpenOrCreate)) 
+		using (FileStream file = new FileStream(path, FileMode.Create)) 
 		{
 			BinaryFormatter bf = new BinaryFormatter ();
 			bf.Serialize (file, serializableObject);

@@ -82,7 +82,7 @@ public class TexturePackerAtlas {
                 s = Application.dataPath + "/" + s.Substring(s.IndexOf("Assets") + "Assets".Length);
             }
         }
-        if (s[s.Length - 1].CompareTo('/') != 0) {
+        if (!s.EndsWith("/")) {
             s += "/";
         }
         return s;
@@ -104,7 +104,7 @@ public class TexturePackerAtlas {
                 s = Application.dataPath + "/" + s.Substring(s.IndexOf("Assets") + "Assets".Length);
             }
         }
-        if (s[s.Length - 1].CompareTo('/') != 0) {
+        if (!s.EndsWith("/")) {
             s += "/";
         }
         return s;

@@ -314,7 +314,7 @@ public class Tween
     public static string RotateAdd(GameObject target, Vector3 amount, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float speed, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(true)] bool isLocal, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
-            name = target.name + "_RotateTo";
+            name = target.name + "_RotateAdd";
 
         var options = new Hashtable();
         options["name"] = name;

@@ -129,6 +129,7 @@ public class UIAnimatedWindow : UIWindow
         {
             isAnimating = false;
             CallShowStartedHandler();
+            ToggleColliders(true);
             base.Show();
             return;
         }
@@ -147,6 +148,7 @@ public class UIAnimatedWindow : UIWindow
 
         effects.ForEach(e =>
         {
+            e.OnComplete -= effect_OnComplete;
             e.OnComplete += effect_OnComplete;
 
             if (animTime == 0)
@@ -197,6 +199,7 @@ public class UIAnimatedWindow : UIWindow
 
         effects.ForEach(e =>
         {
+            e.OnComplete -= effect_OnComplete;
             e.OnComplete += effect_OnComplete;
 
             if (animTime == 0)

@@ -105,8 +105,9 @@ public class UIFormWindow : MonoBehaviour
 	{
 		if (CheckFields())
 		{
-			// The handler removes itself on the first call, so repeated clicks don't stack up
-			// sends from a single overlay show.
+			// The handler is removed before it is added and removes itself on the first call, so
+			// repeated clicks don't stack up sends from a single overlay show.
+			section.Overlay.OnShow -= OnMailOverlayShown;
 			section.Overlay.OnShow += OnMailOverlayShown;
 			section.Overlay.Show("overlay_mail");
 		}

@@ -64,10 +64,17 @@ public class UIGalleryItem1 : MonoBehaviour {
 		section.ShowLoading();
 		yield return new WaitForSeconds(0.5f);
 
-		IEnumerable<VideoInfo> videoInfos = DownloadUrlResolver.GetDownloadUrls(data.Url);
-		VideoInfo videoInfo = videoInfos
-			.Where(info => info.VideoType == VideoType.Mp4 && info.Resolution <= 720)
-				.OrderBy(info => info.Resolution).First();
+		VideoInfo videoInfo;
+		try {
+			IEnumerable<VideoInfo> videoInfos = DownloadUrlResolver.GetDownloadUrls(data.Url);
+			videoInfo = videoInfos
+				.Where(info => info.VideoType == VideoType.Mp4 && info.Resolution <= 720)
+					.OrderByDescending(info => info.Resolution).First();
+		} catch(Exception e) {
+			Debug.LogError(e.Message);
+			section.HideLoading();
+			yield break;
+		}
 
 		Debug.Log("DownloadUrl : " + videoInfo.DownloadUrl);
 		if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
@@ -117,6 +124,7 @@ public class UIGalleryItem1 : MonoBehaviour {
 		isLoading = false;
 		uiTexture.alpha = 0.0f;
 		uiTexture.mainTexture = www.texture;
+		www.Dispose();
 	}
 
 	public void Stretch() {
@@ -133,6 +141,7 @@ public class UIGalleryItem1 : MonoBehaviour {
 	}
 
 	public void RemoveData() {
+		Destroy(uiTexture.mainTexture);
 		uiTexture.mainTexture = null;
 		if(isLoading) {
 			StopCoroutine("DownloadTexture");

@@ -154,12 +154,12 @@ public class UIInfoWindow : MonoBehaviour {
 		bool stillLoading = true;
 
 		while(stillLoading) {
+			stillLoading = false;
 			foreach(var item in items) {
 				if(item.IsLoading) {
 					stillLoading = true;
 					break;
 				}
-				stillLoading = false;
 			}
 			yield return null;
 		}

@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using netDumbster.smtp;
 using UnityEngine;
 using Xunit;
@@ -111,6 +113,7 @@ public class AppTests : IDisposable
 		UIGalleryItem1[] items = GameObject.Find(S1 + "Info/Content/Carousel/Items").GetComponentsInChildren<UIGalleryItem1>();
 		Assert.Equal(3, items.Length);
 		Assert.All(items, i => Assert.Equal(64, i.GetComponentInChildren<UITexture>().mainTexture.width));
+		Texture shown = items[0].GetComponentInChildren<UITexture>().mainTexture;
 		IEnumerable<UISprite> circles = GameObject.Find(S1 + "Info/Content/Circles").GetComponentsInChildren<UISprite>().OrderBy(c => c.name);
 		Assert.Equal(new[] { Color.red, Color.white, Color.white }, circles.Select(c => c.color));
 
@@ -124,6 +127,20 @@ public class AppTests : IDisposable
 		Click(S1 + "Info/Content/Return");
 		Assert.False(Showing(S1 + "Info/Content"));
 		Assert.True(Showing(S1 + "Selector"));
+		Assert.False(shown); // released with its item
+
+		// A postcard whose data lists no gallery items still ends its loading.
+		UIInfoWindow info = Find<UIInfoWindow>();
+		FieldInfo data = typeof(UIInfoWindow).GetField("data", BindingFlags.Instance | BindingFlags.NonPublic);
+		object old = data.GetValue(info);
+		data.SetValue(info, ObjectXMLSerializer<PostcardsData>.Load(new MemoryStream(Encoding.UTF8.GetBytes("<data><postcard id=\"1\"/></data>"))));
+		try
+		{
+			Click(S1 + "Selector/Scroll/Grid/Postcard1", 0.1f);
+			Until(() => !Showing("UI Root/Loading"));
+			Click(S1 + "Info/Content/Return");
+		}
+		finally { data.SetValue(info, old); }
 	}
 
 	[Fact]
@@ -139,8 +156,8 @@ public class AppTests : IDisposable
 		Click(S1 + "Overlay");
 		Assert.False(Showing(S1 + "Overlay"));
 
-		// The site holds postcard001 at 480, 720 and 1080: the app takes the smallest mp4 up to 720.
-		string video = VideoSite.Address + "videos/postcard001_480.mp4";
+		// The site holds postcard001 at 480, 720 and 1080: the app takes the largest mp4 up to 720.
+		string video = VideoSite.Address + "videos/postcard001_720.mp4";
 		using (new VideoSite())
 		{
 			Click(items + "03 - GalleryItem");
@@ -151,7 +168,13 @@ public class AppTests : IDisposable
 			Assert.Equal(new[] { video }, EngineLoop.PlayedMovies);
 			Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
 		}
+		Click(items + "03 - GalleryItem", 2f); // the site is gone
+		Assert.False(Showing("UI Root/Sections/Section1/Loading"));
 		Click(S1 + "Info/Content/Return");
+
+		// Page text: a reference prefix with no ';' stays, a repeated key keeps its last value.
+		Assert.Equal("Fish &#x26 Chips", YoutubeExtractor.HttpHelper.HtmlDecode("Fish &#x26 Chips"));
+		Assert.Equal("720", YoutubeExtractor.HttpHelper.ParseQueryString("resolution=480&resolution=720")["resolution"]);
 	}
 
 	[Fact]
@@ -209,15 +232,16 @@ public class AppTests : IDisposable
 			Assert.Equal(0, server.ReceivedEmailCount);
 
 			Scene.Type(S2 + "Form/Mail", "ann@example.com");
+			Assert.True(Scene.Click(S2 + "Form/Send")); // tapped twice: one mail
 			Click(S2 + "Form/Send", 0.1f);
 			UILabel message = GameObject.Find(S2 + "Overlay/Message").GetComponent<UILabel>();
 			Assert.Equal("Sending your postcard...", message.text);
 			Until(() => message.text == "Your postcard has been sent!");
+			Until(() => !Showing(S2 + "Overlay"));
 			SmtpMessage mail = server.ReceivedEmail.Single();
 			Assert.Equal("A postcard for you", mail.Subject);
 			Assert.Equal("ann@example.com", mail.ToAddresses.Single().Address);
 			Assert.Equal(2, mail.MessageParts.Length);
-			Until(() => !Showing(S2 + "Overlay"));
 
 			string capture = CaptureManager.Instance.ImageFolder + CaptureManager.Instance.LastImageName;
 			server.Stop();

@@ -42,7 +42,8 @@ public class ConfigTests : IDisposable
 	public void LoadAppliesSettingsAndSaveKeepsVars()
 	{
 		Write("<setting name=\"show_cursor\">no</setting><setting name=\"fullscreen\">TRUE</setting>"
-			+ "<setting name=\"resolution\">800 x 600</setting><setting name=\"quality\">1</setting>", "<var name=\"port\">25</var>", "");
+			+ "<setting name=\"resolution\">800 x 600</setting><setting name=\"quality\">1</setting>", "<var name=\"port\">25</var>",
+			"<path tag=\"data\">http://example.com/data</path>");
 		int completed = 0;
 		Action done = () => completed++;
 		Config.OnCompleted += done;
@@ -52,6 +53,7 @@ public class ConfigTests : IDisposable
 		Assert.False(Screen.showCursor);
 		Assert.True(Screen.fullScreen);
 		Assert.Equal(new[] { 800, 600, 1 }, new[] { Screen.width, Screen.height, QualitySettings.GetQualityLevel() });
+		Assert.Equal("http://example.com/data", Config.DataPath);
 
 		Config.SetVar("port", "2525");
 		Config.Save();

@@ -114,7 +114,7 @@ public class DownloadTests : IDisposable
 	}
 
 	[Fact]
-	public void AudioIsMp3OnlyAndMoviesAreNotSupported()
+	public void StreamedAudioIsMp3OnlyAndMoviesAreNotSupported()
 	{
 		var clips = new List<AudioClip>();
 		foreach (bool stream in new[] { true, false }) {
@@ -125,11 +125,14 @@ public class DownloadTests : IDisposable
 		var ogg = new AudioDownload(File("s.ogg", new byte[] { 1 }));
 		ogg.OnAudioCompleted += (s, c) => clips.Add(c);
 		ogg.Start();
+		var whole = new AudioDownload(File("w.ogg", new byte[] { 1 }), false, false);
+		whole.OnAudioCompleted += (s, c) => clips.Add(c);
+		whole.Start();
 		new MovieDownload(File("m.mp4", new byte[] { 1 })).Start();
 
-		Assert.True(EngineLoop.RunUntil(() => clips.Count == 2));
+		Assert.True(EngineLoop.RunUntil(() => clips.Count == 3));
 		EngineLoop.Run(0.3f);
-		Assert.Equal(2, clips.Count);
+		Assert.Equal(3, clips.Count);
 		Assert.All(clips, c => Assert.True(c.isReadyToPlay));
 		Assert.Equal(new[] { "Error: Streaming of '.ogg' is not supported on this platform", "Error: Streaming of videos is not supported on this platform" }, logs);
 	}
@@ -141,6 +144,7 @@ public class DownloadTests : IDisposable
 		var get = new HTTPGet("http://api.test/get");
 		get.AddField("first", "Hello");
 		get.AddField("second", "World");
+		get.AddField("third", "a b&c=d");
 		var fields = new HTTPPost("http://api.test/fields");
 		fields.AddField("name", "A B");
 		fields.AddHeader("X-Key", "k1");
@@ -156,7 +160,7 @@ public class DownloadTests : IDisposable
 
 		Assert.True(EngineLoop.RunUntil(() => responses.Count == 4));
 		Assert.Equal(4, service.Count); // requests skip the queue
-		Assert.Contains("ok /get?first=Hello&second=World", responses);
+		Assert.Contains("ok /get?first=Hello&second=World&third=a%20b%26c%3Dd", responses);
 		Assert.Contains("ok /binary", responses);
 		string Body(string path) { return service.Bodies[service.Urls.FindIndex(u => u.EndsWith(path))]; }
 		HttpRequestMessage Request(string path) { return service.Requests[service.Urls.FindIndex(u => u.EndsWith(path))]; }

@@ -36,6 +36,8 @@ public class InputTests : IDisposable
 	public void TabMovesSelectionAndChangesReachTheTarget()
 	{
 		UIInput last = Field("form", 1), first = Field("form", 0);
+		UnityEngine.Object.Destroy(Field("form", 2).gameObject); // a form that was closed
+		EngineLoop.Frame();
 		first.isSelected = true;
 		Tab();
 		Assert.True(last.isSelected);
@@ -47,6 +49,10 @@ public class InputTests : IDisposable
 		Scene.Set(proxy, "target", receiver.gameObject);
 		first.value = "Ann";
 		Assert.Same(first, receiver.changed);
+
+		last.gameObject.AddComponent<NGUIInputChangeProxy>(); // no target: nothing to forward to
+		last.value = "ann@example.com";
+		Assert.Equal("ann@example.com", last.value);
 	}
 
 	[Fact]

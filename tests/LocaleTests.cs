@@ -74,5 +74,12 @@ public class LocaleTests : IDisposable
 			Assert.Equal(source["en"], back["en"]);
 			Assert.Equal(source["es"], back["es"]);
 		}
+
+		// Each reads to its own end, so the next one is read whole.
+		var list = new StringBuilder();
+		var listSerializer = new XmlSerializer(typeof(I18nString[]));
+		using (XmlWriter writer = XmlWriter.Create(list)) listSerializer.Serialize(writer, new[] { text, text });
+		var both = (I18nString[])listSerializer.Deserialize(new StringReader(list.ToString()));
+		Assert.Equal(new[] { "<b>Pescado</b>", "<b>Pescado</b>" }, new[] { both[0]["es"], both[1]["es"] });
 	}
 }

@@ -52,6 +52,7 @@ public class WindowTests : IDisposable
 		List<string> log = root.AddComponent<Receiver>().log;
 		UIAnimatedWindow fade = Fade("Fade"), plain = Window("Plain");
 		var sprite = Scene.Node("Sprite", fade.gameObject).AddComponent<UISprite>();
+		Collider button = Scene.Node("Button", plain.gameObject, typeof(BoxCollider)).collider;
 		var triggers = new List<Trigger>();
 		foreach (Trigger.TriggerType t in Enum.GetValues(typeof(Trigger.TriggerType)))
 		{
@@ -88,6 +89,8 @@ public class WindowTests : IDisposable
 		plain.Show();
 		plain.Hide();
 		Assert.Equal(cycle, log);
+		plain.Show();
+		Assert.True(button.enabled);
 	}
 
 	[Fact]
@@ -127,6 +130,13 @@ public class WindowTests : IDisposable
 		Assert.Equal(0f, pop.GetComponent<UIPanel>().alpha);
 		Assert.Equal(new Vector3(384, 0, 0), p.localPosition);
 		Assert.Equal(0.001f, p.localScale.x, 5);
+
+		// Hidden again before the show ends: it ends once every effect has.
+		pop.Show();
+		EngineLoop.Run(0.1f);
+		pop.Hide();
+		EngineLoop.Run(0.35f);
+		Assert.Equal(new Vector3(384, 0, 0), p.localPosition);
 	}
 
 	[Fact]

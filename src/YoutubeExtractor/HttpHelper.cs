@@ -22,13 +22,15 @@ namespace YoutubeExtractor {
 			// "A&#x41;B" splits into "A" and "41;B". 0x41 becomes 'A', giving "AAB".
 			string[] parts = value.Split(new string[] { "&#x" }, System.StringSplitOptions.None);
 			for(int i = 1; i < parts.Length; ++i) {
-				int semi = parts[i].IndexOf(';');
-				string number = parts[i].Substring(0, semi);
-				// If a number doesn't parse, that part is kept as it is after the split.
+				// If a part has no ';' or its number doesn't parse, it is kept with its prefix.
 				try {
+					int semi = parts[i].IndexOf(';');
+					string number = parts[i].Substring(0, semi);
 					int unicode = System.Convert.ToInt32(number, 16);
 					parts[i] = (char)unicode + parts[i].Substring(semi + 1);
-				} catch {}
+				} catch {
+					parts[i] = "&#x" + parts[i];
+				}
 			}
 			return string.Join("", parts);
 		}
@@ -42,9 +44,9 @@ namespace YoutubeExtractor {
 			foreach(string p in Regex.Split(s, "&")) {
 				string[] b = Regex.Split(p, "=");
 				// Keys with no '=' get an empty value, as with "b" in "a=1&b". Splitting on every
-				// '=' means a value that holds '=' is also stored as empty. A repeated key makes
-				// Dictionary.Add throw.
-				result.Add(b[0], (b.Length == 2) ? UrlDecode(b[1]) : string.Empty);
+				// '=' means a value that holds '=' is also stored as empty. A repeated key keeps
+				// its last value.
+				result[b[0]] = (b.Length == 2) ? UrlDecode(b[1]) : string.Empty;
 			}
 
 			return result;
