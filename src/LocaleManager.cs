@@ -162,8 +162,6 @@ public class LocaleManager {
           text.ReadXml(reader);
           texts.Add(id, text);
           isEmptyElement = reader.IsStartElement();
-          if (reader.NodeType == XmlNodeType.EndElement)
-            isEmptyElement = false;
         }
         reader.Read();
 
