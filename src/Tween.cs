@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 using System;
 using System.Linq;
 
@@ -23,7 +22,7 @@ public class Tween
     /// <param name="delay">Wait time in seconds before the animation starts to execute..</param>
     /// <param name="loopType">Optional looping effect for the animation.</param>
     /// <param name="easeType">Optional transition effect for switching values.</param>
-    public static string AudioTo(GameObject target, AudioSource audioSource, [Optional, DefaultParameterValue(1.0f)] float volume, [Optional, DefaultParameterValue(1.0f)] float pitch, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string AudioTo(GameObject target, AudioSource audioSource, float volume = 1.0f, float pitch = 1.0f, float time = 1.0f, float delay = 0.0f, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "_AudioTo";
@@ -60,7 +59,7 @@ public class Tween
     #endregion
 
     #region - Fade -
-    public static string FadeTo(GameObject target, float alpha, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string FadeTo(GameObject target, float alpha, float time = 1.0f, float delay = 0.0f, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "FadeTo";
@@ -105,7 +104,7 @@ public class Tween
     /// <param name="delay">Wait time in seconds before the animation starts to execute..</param>
     /// <param name="loopType">Optional looping effect for the animation.</param>
     /// <param name="easeType">Optional transition effect for switching values.</param>
-    public static string LookTo(GameObject target, Vector3 lookTarget, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float speed, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string LookTo(GameObject target, Vector3 lookTarget, float time = 1.0f, float speed = 0.0f, float delay = 0.0f, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "_LookTo";
@@ -151,7 +150,7 @@ public class Tween
     /// <param name="delay">Wait time in seconds before the animation starts to execute..</param>
     /// <param name="loopType">Optional looping effect for the animation.</param>
     /// <param name="easeType">Optional transition effect for switching values.</param>
-    public static string MoveTo(GameObject target, Vector3 position, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float speed, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(true)] bool isLocal, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string MoveTo(GameObject target, Vector3 position, float time = 1.0f, float speed = 0.0f, float delay = 0.0f, bool isLocal = true, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "_MoveTo";
@@ -185,7 +184,7 @@ public class Tween
         iTween.MoveTo(target, options);
         return name;
     }
-    public static string MoveTo(GameObject target, Transform position, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float speed, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(true)] bool isLocal, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string MoveTo(GameObject target, Transform position, float time = 1.0f, float speed = 0.0f, float delay = 0.0f, bool isLocal = true, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "_MoveTo";
@@ -232,7 +231,7 @@ public class Tween
     /// <param name="delay">Wait time in seconds before the animation starts to execute..</param>
     /// <param name="loopType">Optional looping effect for the animation.</param>
     /// <param name="easeType">Optional transition effect for switching values.</param>
-    public static string RotateTo(GameObject target, Vector3 rotation, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float speed, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(true)] bool isLocal, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string RotateTo(GameObject target, Vector3 rotation, float time = 1.0f, float speed = 0.0f, float delay = 0.0f, bool isLocal = true, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "_RotateTo";
@@ -266,7 +265,7 @@ public class Tween
         iTween.RotateTo(target, options);
         return name;
     }
-    public static string RotateTo(GameObject target, Transform rotation, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float speed, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(true)] bool isLocal, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string RotateTo(GameObject target, Transform rotation, float time = 1.0f, float speed = 0.0f, float delay = 0.0f, bool isLocal = true, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "_RotateTo";
@@ -311,7 +310,7 @@ public class Tween
     /// <param name="delay">Wait time in seconds before the animation starts to execute..</param>
     /// <param name="loopType">Optional looping effect for the animation.</param>
     /// <param name="easeType">Optional transition effect for switching values.</param>
-    public static string RotateAdd(GameObject target, Vector3 amount, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float speed, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(true)] bool isLocal, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string RotateAdd(GameObject target, Vector3 amount, float time = 1.0f, float speed = 0.0f, float delay = 0.0f, bool isLocal = true, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "_RotateAdd";
@@ -358,7 +357,7 @@ public class Tween
     /// <param name="delay">Wait time in seconds before the animation starts to execute..</param>
     /// <param name="loopType">Optional looping effect for the animation.</param>
     /// <param name="easeType">Optional transition effect for switching values.</param>
-    public static string ScaleTo(GameObject target, Vector3 scale, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float speed, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(true)] bool isLocal, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string ScaleTo(GameObject target, Vector3 scale, float time = 1.0f, float speed = 0.0f, float delay = 0.0f, bool isLocal = true, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "_ScaleTo";
@@ -392,7 +391,7 @@ public class Tween
         iTween.ScaleTo(target, options);
         return name;
     }
-    public static string ScaleTo(GameObject target, Transform scale, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float speed, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(true)] bool isLocal, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string ScaleTo(GameObject target, Transform scale, float time = 1.0f, float speed = 0.0f, float delay = 0.0f, bool isLocal = true, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "_ScaleTo";
@@ -440,7 +439,7 @@ public class Tween
     /// <param name="delay">Wait time in seconds before the animation starts to execute..</param>
     /// <param name="loopType">Optional looping effect for the animation.</param>
     /// <param name="easeType">Optional transition effect for switching values.</param>
-    public static string ValueTo(GameObject target, float from, float to, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float speed, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string ValueTo(GameObject target, float from, float to, float time = 1.0f, float speed = 0.0f, float delay = 0.0f, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "_ValueTo";
@@ -474,7 +473,7 @@ public class Tween
         iTween.ValueTo(target, options);
         return name;
     }
-    public static string ValueTo(GameObject target, Vector2 from, Vector2 to, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float speed, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string ValueTo(GameObject target, Vector2 from, Vector2 to, float time = 1.0f, float speed = 0.0f, float delay = 0.0f, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "_ValueTo";
@@ -508,7 +507,7 @@ public class Tween
         iTween.ValueTo(target, options);
         return name;
     }
-    public static string ValueTo(GameObject target, Vector3 from, Vector3 to, [Optional, DefaultParameterValue(1.0f)] float time, [Optional, DefaultParameterValue(0.0f)] float speed, [Optional, DefaultParameterValue(0.0f)] float delay, [Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType, [Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
+    public static string ValueTo(GameObject target, Vector3 from, Vector3 to, float time = 1.0f, float speed = 0.0f, float delay = 0.0f, iTween.LoopType loopType = iTween.LoopType.none, iTween.EaseType easeType = iTween.EaseType.linear, GameObject onStartTarget = null, string onStart = "", GameObject onUpdateTarget = null, string onUpdate = "", GameObject onCompleteTarget = null, string onComplete = "", string name = "")
     {
         if (string.IsNullOrEmpty(name))
             name = target.name + "_ValueTo";
