@@ -12,6 +12,6 @@ public static class ComponentExtensions {
         com = trans.gameObject.GetComponent<T>();
       }
     }
-    return (T)com;
+    return com;
   }
 }

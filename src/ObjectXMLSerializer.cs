@@ -97,9 +97,7 @@ public static class ObjectXMLSerializer <T> where T: class
 
 	public static T Load(Stream stream)
 	{
-		T ret = null;
-		ret = LoadFromDocumentFormat(stream);
-		return ret;
+		return LoadFromDocumentFormat(stream);
 	}
     public static void Save(T serializableObject, string path, SerializedFormat serializedFormat = SerializedFormat.Document)
     {
