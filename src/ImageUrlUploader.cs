@@ -74,19 +74,19 @@ public class ImageUrlUploader
         {
             // A null reply, a missing "data" key or a non-dictionary value throws on this line or
             // the next, and the catch reports the exception message instead.
-            var j = Json.Deserialize(response) as Dictionary<string, object>;
-            var d = j["data"] as Dictionary<string, object>;
+            var reply = Json.Deserialize(response) as Dictionary<string, object>;
+            var data = reply["data"] as Dictionary<string, object>;
             // For example, {"data":{"error":"x"}} raises OnImageUploadError("x") and leaves
             // lastUploadedUrl empty.
-            if (d.ContainsKey("error"))
+            if (data.ContainsKey("error"))
             {
                 if(OnImageUploadError != null)
                 {
-                    OnImageUploadError(d["error"].ToString());
+                    OnImageUploadError(data["error"].ToString());
                 }
                 return;
             }
-            lastUploadedUrl = d["link"].ToString();
+            lastUploadedUrl = data["link"].ToString();
             if(OnImageUploaded != null)
             {
                 OnImageUploaded(lastUploadedUrl);

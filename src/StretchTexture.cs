@@ -103,7 +103,7 @@ using UnityEngine;
                 aspectRatio = uiSprite.GetAtlasSprite().width/(float) uiSprite.GetAtlasSprite().height;
             }
 
-            var isr = w/h;
+            var sizeAspectRatio = w/h;
 
             switch (scaleMode)
             {
@@ -113,24 +113,24 @@ using UnityEngine;
                     {
                         float cropX, cropY, cropW, cropH;
 
-                        if (isr > aspectRatio)
+                        if (sizeAspectRatio > aspectRatio)
                         {
                             cropW = 1;
-                            cropH = aspectRatio/isr;
+                            cropH = aspectRatio/sizeAspectRatio;
 
                             if (cropPivot == CropPivots.Center ||
                                 cropPivot == CropPivots.Left ||
                                 cropPivot == CropPivots.Right)
                             {
                                 cropX = 0f;
-                                cropY = (1f - (aspectRatio/isr))/2;
+                                cropY = (1f - (aspectRatio/sizeAspectRatio))/2;
                             }
                             else if (cropPivot == CropPivots.Top ||
                                      cropPivot == CropPivots.TopLeft ||
                                      cropPivot == CropPivots.TopRight)
                             {
                                 cropX = 0f;
-                                cropY = 1 - (aspectRatio/isr);
+                                cropY = 1 - (aspectRatio/sizeAspectRatio);
                             }
                             else
                             {
@@ -140,14 +140,14 @@ using UnityEngine;
                         }
                         else
                         {
-                            cropW = isr/aspectRatio;
+                            cropW = sizeAspectRatio/aspectRatio;
                             cropH = 1f;
 
                             if (cropPivot == CropPivots.Center ||
                                 cropPivot == CropPivots.Top ||
                                 cropPivot == CropPivots.Bottom)
                             {
-                                cropX = (1f - (isr/aspectRatio))/2;
+                                cropX = (1f - (sizeAspectRatio/aspectRatio))/2;
                                 cropY = 0f;
                             }
                             else if (cropPivot == CropPivots.Left ||
@@ -159,7 +159,7 @@ using UnityEngine;
                             }
                             else
                             {
-                                cropX = 1 - (isr/aspectRatio);
+                                cropX = 1 - (sizeAspectRatio/aspectRatio);
                                 cropY = 0f;
                             }
                         }
@@ -171,10 +171,10 @@ using UnityEngine;
 
                 case ScaleMode.ScaleToFit:
 
-                    if (isr > aspectRatio)
-                        size.x *= aspectRatio/isr;
+                    if (sizeAspectRatio > aspectRatio)
+                        size.x *= aspectRatio/sizeAspectRatio;
                     else
-                        size.y *= isr/aspectRatio;
+                        size.y *= sizeAspectRatio/aspectRatio;
 
                     break;
 

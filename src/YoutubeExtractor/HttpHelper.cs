@@ -41,12 +41,12 @@ namespace YoutubeExtractor {
 
 			var result = new Dictionary<string, string>();
 
-			foreach(string p in Regex.Split(s, "&")) {
-				string[] b = Regex.Split(p, "=");
+			foreach(string pair in Regex.Split(s, "&")) {
+				string[] keyAndValue = Regex.Split(pair, "=");
 				// Keys with no '=' get an empty value, as with "b" in "a=1&b". Splitting on every
 				// '=' means a value that holds '=' is also stored as empty. A repeated key keeps
 				// its last value.
-				result[b[0]] = (b.Length == 2) ? UrlDecode(b[1]) : string.Empty;
+				result[keyAndValue[0]] = (keyAndValue.Length == 2) ? UrlDecode(keyAndValue[1]) : string.Empty;
 			}
 
 			return result;
