@@ -1,4 +1,4 @@
-// Jobs 1-10: the app as its scene joins it (example/Scene.cs), driven by clicks and typing.
+// The app as its scene joins it (example/Scene.cs), driven by clicks and typing.
 using System;
 using System.Collections.Generic;
 using System.IO;

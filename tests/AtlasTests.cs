@@ -1,4 +1,4 @@
-// Job 26: TexturePackerAtlas builds its paths; the collection keeps atlases and drops unassigned ones.
+// TexturePackerAtlas builds its paths; the collection keeps atlases and drops unassigned ones.
 using System.IO;
 using UnityEngine;
 using Xunit;

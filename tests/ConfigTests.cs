@@ -1,4 +1,4 @@
-// Job 18: Config loads config.xml, applies the display settings, expands paths, saves and converts vars.
+// Config loads config.xml, applies the display settings, expands paths, saves and converts vars.
 using System;
 using System.Collections.Generic;
 using System.IO;

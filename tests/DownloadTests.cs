@@ -1,4 +1,4 @@
-// Jobs 21 (downloads) and 22 (HTTP requests), through a replacement service on this machine.
+// Downloads and HTTP requests, through a replacement service on this machine.
 using System;
 using System.Collections.Generic;
 using System.IO;

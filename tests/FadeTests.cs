@@ -1,4 +1,4 @@
-// Job 13: UIFadeInOut fades its widgets in, out, and in then out, with its events.
+// UIFadeInOut fades its widgets in, out, and in then out, with its events.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 17: NGUIInputSelectOnTab moves the selection to the next input of its group on Tab, wrapping;
+// NGUIInputSelectOnTab moves the selection to the next input of its group on Tab, wrapping;
 // NGUIInputChangeProxy forwards OnInputChanged to its target.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 16: the Stretch components size widgets, colliders and clipping from the UIRoot and the screen
+// The Stretch components size widgets, colliders and clipping from the UIRoot and the screen
 // (768x1024 here); NGUIGridAdvanced lays its children out by pivot, arrangement and "N - name" order.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 19: LocaleManager loads the text groups, gives texts in the current language and raises its events;
+// LocaleManager loads the text groups, gives texts in the current language and raises its events;
 // I18nString reads back what it writes.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Job 11: the localisation components follow the current language.
+// The localisation components follow the current language.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 25: Range/Range3D, Inertia/Inertia3D, HexUtil and the Transform/GameObject/Component extensions.
+// Range/Range3D, Inertia/Inertia3D, HexUtil and the Transform/GameObject/Component extensions.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 24: the pools make, hand out and take back objects as their kind needs.
+// The pools make, hand out and take back objects as their kind needs.
 using System;
 using System.Collections;
 using UnityEngine;

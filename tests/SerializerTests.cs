@@ -1,4 +1,4 @@
-// Job 20: ObjectXMLSerializer<T> and ObjectXMLSerializerNoTemplates save and load documents and binary files,
+// ObjectXMLSerializer<T> and ObjectXMLSerializerNoTemplates save and load documents and binary files,
 // and load documents from a stream.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Job 27: ActionThread and EnumeratableActionThread run their callback on another thread.
+// ActionThread and EnumeratableActionThread run their callback on another thread.
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,4 +1,4 @@
-// Job 14: TutorialTip.CheckHide fades its panel from 1 to 0 through iTween, then deactivates it; once only.
+// TutorialTip.CheckHide fades its panel from 1 to 0 through iTween, then deactivates it; once only.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 15: the Tween helpers animate through iTween and send their callbacks; Stop and StopByName.
+// The Tween helpers animate through iTween and send their callbacks; Stop and StopByName.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

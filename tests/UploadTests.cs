@@ -1,4 +1,4 @@
-// Job 23: ImageUrlUploader posts the last capture to the image service (a FakeService here).
+// ImageUrlUploader posts the last capture to the image service (a FakeService here).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Job 12: windows show and hide with events, triggers and effects; groups, listeners, the loading window, the overlay.
+// Windows show and hide with events, triggers and effects; groups, listeners, the loading window, the overlay.
 using System;
 using System.Collections.Generic;
 using System.Linq;
